@@ -91,7 +91,7 @@ public class CreatePlayer : MonoBehaviour
 		
 		if(GUI.Button(new Rect(Screen.width/2+200, Screen.height-50, 200, 40), "Get cube killed"))
         {
-  			
+  			StartCoroutine(linkToHighScoreTable.GetCubeKilled(playerName));
         }
 		
 		// provides a list of scores created in the last week for a level

@@ -33,8 +33,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// <summary>
     /// Routing shared by the Get*Scores methods: an authenticated OSX or iOS player reads its own
     /// leaderboard id, an unauthenticated one gets the not-online text, and every other platform or
-    /// noGC goes to the online service. The lvl argument is never passed on, and the service is
-    /// always asked with "test", which TryParse turns into 0, so no difficulty filter is sent.
+    /// noGC goes to the online service, which is asked for the level lvl.
     /// </summary>
     public virtual void GetLastWeekScores(string lvl)
     {
@@ -45,7 +44,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
             this.NotOnline(0);
         else
-            this.StartCoroutine(this.GetLastWeekScoresScoreoid("test"));
+            this.StartCoroutine(this.GetLastWeekScoresScoreoid(lvl));
     }
 
     /// <summary>
@@ -60,7 +59,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
             this.NotOnline(0);
         else
-            this.StartCoroutine(this.GetAllScoresScoreoid("test"));
+            this.StartCoroutine(this.GetAllScoresScoreoid(lvl));
     }
 
     /// <summary>
@@ -75,7 +74,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
             this.NotOnline(0);
         else
-            this.StartCoroutine(this.GetTodayScoresScoreoid("test"));
+            this.StartCoroutine(this.GetTodayScoresScoreoid(lvl));
     }
 
     /// <summary>
@@ -91,7 +90,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
             this.NotOnline(0);
         else
-            this.StartCoroutine(this.GetLastWeekScoresScoreoid("test"));
+            this.StartCoroutine(this.GetLastWeekScoresScoreoid(lvl));
     }
 
     /// <summary>
@@ -323,13 +322,12 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Same as GetLastWeekScoresScoreoid with a one-day window, yesterday to today. The title text
-    /// reads "Last week" here too.
+    /// Same as GetLastWeekScoresScoreoid with a one-day window, yesterday to today.
     /// </summary>
     public virtual System.Collections.IEnumerator GetTodayScoresScoreoid(System.String lvl)
     {
         if (this.titleText)
-            this.titleText.text = "High Scores - Last week";
+            this.titleText.text = "High Scores - Today";
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
         System.String url = default(System.String);
@@ -484,6 +482,35 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         }
         this.columnOneText.text = pname;
         this.columnTwoText.text = textScores;
+    }
+
+    /// <summary>
+    /// Asks for the player's "kills" field, the one CreatePlayer's CubeKillUpdate writes, and shows
+    /// it in cubeKilledPlayer.
+    /// </summary>
+    public virtual System.Collections.IEnumerator GetCubeKilled(System.String pname)
+    {
+        System.String url = default(System.String);
+        url = "https://www.scoreoid.com/api/getPlayerField";
+        UnityEngine.WWWForm form = new UnityEngine.WWWForm();
+        form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
+        form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
+        form.AddField("response", "xml");
+        form.AddField("username", pname);
+        form.AddField("field", "kills");
+        UnityEngine.WWW www = new UnityEngine.WWW(url, form);
+        yield return www;
+        if (www.error == null)
+        {
+            UnityEngine.Debug.Log("request completed!: " + www.data);
+        }
+        else
+        {
+            UnityEngine.Debug.Log("WWW Error: " + www.error);
+        }
+        XMLParser parser = new XMLParser();
+        XMLNode node = parser.Parse(www.text);
+        this.cubeKilledPlayer.text = node.GetValue("kills>0>_text");
     }
 
     /// <summary>

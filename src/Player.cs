@@ -257,6 +257,7 @@ public class Player : MonoBehaviour
 		destroyed = false;
 		singleLevel = PlayerPrefs.GetInt("singleLevel");
 		continueTimer = PlayerPrefs.GetInt("continueTimer");
+		yInvert = PlayerPrefs.GetInt("yAxis") == 1;
 		cameraRot = 0;
 		cameraPos = -10;
 		shipFacing = 180;
@@ -330,6 +331,12 @@ public class Player : MonoBehaviour
 				// In timer mode a death costs half the remaining time instead of ending the run.
 				linktoScoreController.timer = (linktoScoreController.timer / 2);
 				linktoScoreController.newTimer(1);
+			}
+			else
+			{
+				// In lives mode a death costs a life.
+				lifeNumber--;
+				linktoScoreController.newLife(lifeNumber);
 			}
 			yield return new WaitForSeconds(1);
 			// The run ends only when no timer is active and no lives remain. Otherwise the ship
@@ -915,12 +922,12 @@ public class Player : MonoBehaviour
 		PlayerPrefs.Save();
 		CancelInvoke("SlowToStop");
 		CancelInvoke("endGame");
-		// Paying a credit resets the score to 0 and starts a fresh 120-unit timer.
+		// Paying a credit resets the score to 0 and restarts the timer at the run's continue time.
 		credits--;
 		linktoScoreController.ResetMultiplier();
 		linktoScoreController.score = 0;
 		linktoScoreController.newScore();
-		linktoScoreController.timer = 120;
+		linktoScoreController.timer = continueTimer;
 		linktoScoreController.newTimer(1);
 		linktoScoreController.StartTimer();
 		endGameObj.SetActive(false);

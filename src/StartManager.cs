@@ -84,7 +84,7 @@ public class StartManager : MonoBehaviour {
 
         AAButtons = PlayerPrefs.GetInt ("Antialiasing");
         shadowButton = PlayerPrefs.GetInt ("Shadows");
-        motionButton = PlayerPrefs.GetInt ("Motionblur");
+        motionButton = PlayerPrefs.GetInt ("MotionBlur");
         cshiftButton = PlayerPrefs.GetInt ("Colourshift");
         musicButton = PlayerPrefs.GetInt ("Music");
         axisButton = PlayerPrefs.GetInt ("yAxis");

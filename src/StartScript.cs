@@ -1051,7 +1051,7 @@ public class StartScript : MonoBehaviour
 		run = val;
 		ChangeTimeForRun(val);
 		savePrefs();
-		StartCoroutine(GameStart(0));
+		StartCoroutine(GameStart(val));
 	}
 
 	public virtual void SpeedSelectSingleLevel(int val)

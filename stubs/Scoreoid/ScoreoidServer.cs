@@ -74,7 +74,13 @@ public class ScoreoidServer : IDisposable
             using var reader = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding ?? Encoding.UTF8);
             var form = HttpUtility.ParseQueryString(reader.ReadToEnd());
             var path = context.Request.Url.AbsolutePath;
-            answer = path.StartsWith("/api/") ? Dispatch(path.Substring("/api/".Length).Trim('/'), form) : Error("Unknown method");
+            if (!path.StartsWith("/api/"))
+            {
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+            answer = Dispatch(path.Substring("/api/".Length).Trim('/'), form);
         }
         catch (Exception e)
         {

@@ -74,24 +74,23 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return activeField; } }
 
-		public bool activeInHierarchy { get { return activeField && !destroyed && !isPrefab; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				Transform parent = transform.parent;
+				return activeField && !destroyed && !isPrefab && (parent == null || parent.gameObject.activeInHierarchy);
+			}
+		}
 
 		public bool active { get { return activeSelf; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
 			if (activeField == value) return;
+			bool was = activeInHierarchy;
 			activeField = value;
-			if (isPrefab || destroyed) return;
-			foreach (Component c in components.ToArray())
-			{
-				if (value) Host.Awaken(c);
-				else
-				{
-					Host.StopCoroutines(c);
-					if (c is Behaviour b && b.enabledField) Host.Call(c, "OnDisable");
-				}
-			}
+			if (was != activeInHierarchy) Host.Activation(this, !was);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -223,9 +222,26 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName); }
 	}
 
-	/// <summary>Position, rotation and scale of an object. There is no hierarchy: local equals world.</summary>
+	/// <summary>Position, rotation and scale of an object. A child is active only with its parent;
+	/// positions are not composed: local equals world.</summary>
 	public class Transform : Component
 	{
+		Transform parentField;
+		internal readonly List<Transform> children = new List<Transform>();
+
+		public Transform parent
+		{
+			get { return parentField; }
+			set
+			{
+				bool was = gameObject.activeInHierarchy;
+				parentField?.children.Remove(this);
+				parentField = value;
+				value?.children.Add(this);
+				if (was != gameObject.activeInHierarchy) Host.Activation(gameObject, !was);
+			}
+		}
+
 		Vector3 positionField;
 		Quaternion rotationField = Quaternion.identity;
 		Vector3 eulerField;

@@ -196,6 +196,24 @@ namespace UnityEngine
 
 		// ---- lifecycle, messages and coroutines ----
 
+		/// <summary>An object and its active children became active (Awake if not yet, then OnEnable), or inactive.</summary>
+		internal static void Activation(GameObject go, bool on)
+		{
+			List<Component> affected = new List<Component>();
+			Collect(go, affected);
+			foreach (Component c in affected)
+				if (!on) { StopCoroutines(c); if (c is Behaviour b && b.enabledField) Call(c, "OnDisable"); }
+				else if (c is MonoBehaviour mb && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
+			if (on) foreach (Component c in affected) if (c is Behaviour b && b.enabledField) Call(c, "OnEnable");
+		}
+
+		static void Collect(GameObject go, List<Component> into)
+		{
+			into.AddRange(go.components);
+			foreach (Transform child in go.transform.children.ToArray())
+				if (child.gameObject.activeField && !child.gameObject.destroyed) Collect(child.gameObject, into);
+		}
+
 		internal static void Awaken(Component c)
 		{
 			if (c is MonoBehaviour mb && !mb.awoken)
@@ -308,6 +326,7 @@ namespace UnityEngine
 			if (go.destroyed) return;
 			go.destroyed = true;
 			foreach (Component c in go.components) StopAll(c);
+			foreach (Transform child in go.transform.children.ToArray()) DestroyObject(child.gameObject);
 			objects.Remove(go);
 		}
 
@@ -331,7 +350,7 @@ namespace UnityEngine
 				for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (f.DeclaringType == typeof(Behaviour) && f.Name != "enabledField") continue;
+						if (f.DeclaringType == typeof(Behaviour) && f.Name != "enabledField" || f.Name == "children" || f.Name == "parentField") continue;
 						object v = f.GetValue(c);
 						f.SetValue(nc, v is Object o && !ReferenceEquals(o, null) && map.TryGetValue(o, out Object mapped) ? mapped : v);
 					}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Screen overlay (the level's fadeCamera, the menu's whitePlane) that fades the view in from
+/// fadeColor or out to it. The clear end is fadeColor with no alpha. After a FadeIn only the
+/// overlay's renderer is switched off: the object stays on, because an inactive object receives no
+/// message and the Player sends FadeOut or FadeOutNoDisable to it later.
+/// </summary>
+public class CameraFade : MonoBehaviour 
+{
+	public Color fadeColor;
+	public float fadeTime;
+
+	public IEnumerator FadeIn()
+	{
+		gameObject.SetActive(true);
+		renderer.enabled = true;
+		yield return StartCoroutine(Fade(fadeColor, Clear()));
+		renderer.enabled = false;
+	}
+
+	/// <summary>
+	/// A scene change follows it, so the overlay is switched off at the end.
+	/// </summary>
+	public IEnumerator FadeOut()
+	{
+		renderer.enabled = true;
+		yield return StartCoroutine(Fade(Clear(), fadeColor));
+		gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Leaves the overlay on, so that a later FadeIn (Player.Continue) still reaches it.
+	/// </summary>
+	public IEnumerator FadeOutNoDisable()
+	{
+		renderer.enabled = true;
+		yield return StartCoroutine(Fade(Clear(), fadeColor));
+	}
+
+	public Color Clear()
+	{
+		return new Color(fadeColor.r, fadeColor.g, fadeColor.b, 0);
+	}
+
+	public IEnumerator Fade(Color from, Color to)
+	{
+		float i = 0.0f;
+		float rate = 1.0f / fadeTime;
+		while (i < 1.0f)
+		{
+			i += Time.deltaTime * rate;
+			renderer.material.color = Color.Lerp(from, to, i);
+			if(i >= 1.0f){
+				break;
+			}
+			yield return null;
+		}
+	}
+}
