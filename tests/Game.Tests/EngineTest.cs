@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,14 @@ public abstract class EngineTest
 	{
 		Host.Echo = false;
 		Host.Reset();
+	}
+
+	/// <summary>The ids of the achievements reported so far.</summary>
+	protected static string[] Achievements()
+	{
+		string[] ids = null;
+		Social.LoadAchievements(a => ids = a.Select(x => x.id).ToArray());
+		return ids;
 	}
 
 	/// <summary>An object built as a scene holds it: fields set before it wakes.</summary>
