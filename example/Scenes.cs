@@ -53,14 +53,13 @@ public static class Scenes
 	public static AudioClip Clip(string name, float length) { return new AudioClip { name = name, length = length }; }
 
 	/// <summary>A 3D menu entry that sends message to controller when pressed.</summary>
-	public static ButtonScript Button(string label, Transform menu, Transform controller, string message, bool inPause = false)
+	public static ButtonScript Button(string label, Transform menu, Transform controller, string message)
 	{
 		GameObject go = Obj(label, menu, typeof(Renderer), typeof(TextMesh), typeof(ButtonScript));
 		go.GetComponent<TextMesh>().text = label;
 		ButtonScript button = go.GetComponent<ButtonScript>();
 		button.controllerObject = controller;
 		button.messageToSend = message;
-		button.inPause = inPause;
 		button.baseScale = 1;
 		button.focusedScale = 1.2f;
 		button.lerpTime = 0.2f;
@@ -74,7 +73,7 @@ public static class Scenes
 		MenuJoystick menu = Obj<MenuJoystick>(name, parent);
 		menu.buttons = new Transform[labelsAndMessages.Length / 2];
 		for (int i = 0; i < menu.buttons.Length; i++)
-			menu.buttons[i] = Button(labelsAndMessages[2 * i], menu.transform, controller, labelsAndMessages[2 * i + 1], name == "PauseMenu3D").transform;
+			menu.buttons[i] = Button(labelsAndMessages[2 * i], menu.transform, controller, labelsAndMessages[2 * i + 1]).transform;
 		return menu;
 	}
 
@@ -176,7 +175,9 @@ public static class Scenes
 		PauseMenu pause = Obj<PauseMenu>("Pause");
 		pause.enabled = false;
 		pause.linkToPlayer = player;
-		pause.pauseMenu = Menu3D("PauseMenu3D", null, pause.transform, "Resume", "Resume").gameObject;
+		MenuJoystick pauseMenu = Menu3D("PauseMenu3D", null, pause.transform, "Resume", "Resume");
+		foreach (Transform button in pauseMenu.buttons) button.GetComponent<ButtonScript>().inPause = true;
+		pause.pauseMenu = pauseMenu.gameObject;
 
 		player.vel = 40;
 		player.autoShotTiming = 0.1f;

@@ -16,7 +16,7 @@ public class CameraFade : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		renderer.enabled = true;
-		yield return StartCoroutine(Fade(fadeColor, Clear()));
+		yield return StartCoroutine(TextFade.Fade(renderer, fadeColor, Clear(), fadeTime));
 		renderer.enabled = false;
 	}
 
@@ -26,7 +26,7 @@ public class CameraFade : MonoBehaviour
 	public IEnumerator FadeOut()
 	{
 		renderer.enabled = true;
-		yield return StartCoroutine(Fade(Clear(), fadeColor));
+		yield return StartCoroutine(TextFade.Fade(renderer, Clear(), fadeColor, fadeTime));
 		gameObject.SetActive(false);
 	}
 
@@ -36,26 +36,11 @@ public class CameraFade : MonoBehaviour
 	public IEnumerator FadeOutNoDisable()
 	{
 		renderer.enabled = true;
-		yield return StartCoroutine(Fade(Clear(), fadeColor));
+		yield return StartCoroutine(TextFade.Fade(renderer, Clear(), fadeColor, fadeTime));
 	}
 
 	public Color Clear()
 	{
 		return new Color(fadeColor.r, fadeColor.g, fadeColor.b, 0);
-	}
-
-	public IEnumerator Fade(Color from, Color to)
-	{
-		float i = 0.0f;
-		float rate = 1.0f / fadeTime;
-		while (i < 1.0f)
-		{
-			i += Time.deltaTime * rate;
-			renderer.material.color = Color.Lerp(from, to, i);
-			if(i >= 1.0f){
-				break;
-			}
-			yield return null;
-		}
 	}
 }

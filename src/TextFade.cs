@@ -14,23 +14,26 @@ public class TextFade : MonoBehaviour
 	public IEnumerator FadeIn()
 	{
 		renderer.enabled = true;
-		yield return StartCoroutine(Fade(transp, opaque));
+		yield return StartCoroutine(Fade(renderer, transp, opaque, fadeTime));
 	}
 
 	public IEnumerator FadeOut()
 	{
-		yield return StartCoroutine(Fade(opaque, transp));
+		yield return StartCoroutine(Fade(renderer, opaque, transp, fadeTime));
 		renderer.enabled = false;
 	}
 
-	public IEnumerator Fade(Color from, Color to)
+	/// <summary>
+	/// Fades the renderer's material colour over time seconds; CameraFade fades its overlay with it.
+	/// </summary>
+	public static IEnumerator Fade(Renderer target, Color from, Color to, float time)
 	{
 		float i = 0.0f;
-		float rate = 1.0f / fadeTime;
+		float rate = 1.0f / time;
 		while (i < 1.0f)
 		{
 			i += Time.deltaTime * rate;
-			renderer.material.color = Color.Lerp(from, to, i);
+			target.material.color = Color.Lerp(from, to, i);
 			if(i >= 1.0f){
 				break;
 			}
