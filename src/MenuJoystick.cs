@@ -14,6 +14,8 @@ public class MenuJoystick : MonoBehaviour {
 	private bool horizontalHeld;
 
 	public void OnEnable () {
+		// The entry that was focused when the menu was left is still lit.
+		buttons[focus].SendMessage("OffFocus");
 		focus = 0;
 		buttons[focus].SendMessage("OnFocus");
 	}

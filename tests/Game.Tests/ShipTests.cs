@@ -151,8 +151,11 @@ public class ShipTests : EngineTest
 		Assert.Equal("Qubit", Song());
 
 		PlayerPrefs.SetInt("runUnlocked", 2);
+		Host.RunSeconds(0.3f);
 		main.gameObject.SetActive(false);
 		main.gameObject.SetActive(true);
+		Host.RunSeconds(0.3f);
+		Assert.Equal(new[] { true, false }, b.Select(x => x.focused));
 		Assert.Equal("Contact", b[0].GetComponent<TextMesh>().text);
 		Host.Press("Fire");
 		Host.Frame();
@@ -256,6 +259,13 @@ public class ShipTests : EngineTest
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(p.linktoPauseMenu.pauseMenu.activeSelf);
 		Assert.Equal(shots, Count("Shot(Clone)"));
+		Host.Frame();
+		Assert.True(Host.Click("Resume"));
+		Host.Frame();
+		Assert.Equal((1f, false), (Time.timeScale, p.paused));
+		Assert.False(p.linktoPauseMenu.pauseMenu.activeSelf);
+		Touch(5, 1000, 740, TouchPhase.Began);
+		Assert.True(p.paused);
 		Assert.Empty(Host.Errors);
 	}
 
