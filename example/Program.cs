@@ -1,7 +1,8 @@
-// The start: plays Unity's part for the game's scripts through the engine stand-in. It starts the
-// Scoreoid stand-in on loopback, loads the main menu and reads the player's input from standard
-// input, one line at a time; after each line it prints what the scripts logged, the GUI controls
-// drawn and the texts shown. See the README for the input lines.
+// The start: plays Unity's part for the game's scripts through the engine stand-in. Unless
+// UNITY_WWW_BASE points at a running one, it starts the Scoreoid stand-in on loopback. It loads the
+// main menu and reads the player's input from standard input, one line at a time; after each line
+// it prints what the scripts logged, the GUI controls drawn and the texts shown. See the README for
+// the input lines.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -12,8 +13,8 @@ if (Environment.GetEnvironmentVariable("UNITY_PREFS_FILE") == null)
 	Environment.SetEnvironmentVariable("UNITY_PREFS_FILE", "game.prefs");
 Host.Echo = false;
 Host.Reset();
-using ScoreoidServer server = new ScoreoidServer("Welcome, pilot: the online tables are open.");
-Host.WwwBase = server.Start();
+using ScoreoidServer server = Host.WwwBase == null ? new ScoreoidServer("Welcome, pilot: the online tables are open.") : null;
+if (server != null) Host.WwwBase = server.Start();
 Scenes.Register();
 Application.LoadLevel("Start");
 int logged = 0;

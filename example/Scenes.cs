@@ -209,7 +209,7 @@ public static class Scenes
 		player.endGameJoystick = Menu3D("ContinueMenu", player.endGameObj.transform, player.transform, "Yes", "Continue", "No", "GameEnd").gameObject;
 		player.gameOverObj = Obj<TextMesh>("GameOver").gameObject;
 		player.gameOverObj.GetComponent<TextMesh>().text = "game over";
-		player.creditsMesh = Obj<TextMesh>("CreditsText");
+		player.creditsMesh = Obj<TextMesh>("CreditsText", player.endGameObj.transform);
 		player.displacementEffect = Obj("DisplacementEffect", null);
 
 		built.Remove(player.gameObject);
