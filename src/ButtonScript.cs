@@ -92,6 +92,9 @@ public class ButtonScript : MonoBehaviour {
 			focused = true;
 		}
 		else{
+			// Marked focused before the animation, so an OffFocus sent while it runs still
+			// animates back; the later animation ends last and wins.
+			focused = true;
 			float i = 0.0f;
 			float rate = 1.0f/lerpTime;
 			while (i < 1.0f) {
@@ -100,11 +103,8 @@ public class ButtonScript : MonoBehaviour {
 				// value lands exactly on the target once i reaches 1.
 				renderer.material.color = Color.Lerp(renderer.material.color,focusedColor, i);
 				transform.localScale = Vector3.Lerp(transform.localScale,new Vector3(focusedScale,focusedScale,focusedScale),i);
-				// No yield on the last step, so focused is set in the same frame the animation
-				// ends.
 				if(i < 1.0f) yield return null;
 			}
-			focused = true;
 		}
 	}
 
@@ -120,6 +120,7 @@ public class ButtonScript : MonoBehaviour {
 				focused = false;
 			}
 			else{
+				focused = false;
 				float i = 0.0f;
 				float rate = 1.0f/lerpTime;
 				while (i < 1.0f) {
@@ -128,7 +129,6 @@ public class ButtonScript : MonoBehaviour {
 					transform.localScale = Vector3.Lerp(transform.localScale,new Vector3(baseScale,baseScale,baseScale),i);
 					if(i < 1.0f) yield return null;
 				}
-				focused = false;
 			}
 		}
 	}

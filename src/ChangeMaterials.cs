@@ -10,6 +10,7 @@ public class ChangeMaterials : MonoBehaviour {
 	public void Start () {
 		// A missing "skin" key reads as 0, the first style.
 		skinNumber = PlayerPrefs.GetInt("skin");
+		style = skinNumber;
 		SwitchMats(skinNumber);
 	}
 
@@ -23,8 +24,8 @@ public class ChangeMaterials : MonoBehaviour {
 
 	public void ChangeMats(){
 		style++;
-		// Cycles style through 0..3, returning to 0 after 3.
-		if (style == 4) style = 0;
+		// Cycles style through 0..3, returning to 0 after 3 or from a saved skin past it.
+		if (style >= 4) style = 0;
 		SwitchMats(style);
 	}
 

@@ -152,17 +152,20 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         this.gc_leaderboard.range = new UnityEngine.SocialPlatforms.Range(1, 20);
         this.gc_leaderboard.timeScope = scope;
         this.gc_leaderboard.userScope = usrScope;
-        // usersIDS is shared by all calls. It is cleared here so the ids from an earlier table do
-        // not join this one.
-        this.usersIDS.Clear();
-        this.gc_leaderboard.LoadScores(delegate (System.Boolean loaded)
+        // The callback keeps its own leaderboard, as another table may replace gc_leaderboard
+        // before it runs.
+        UnityEngine.SocialPlatforms.ILeaderboard leaderboard = this.gc_leaderboard;
+        leaderboard.LoadScores(delegate (System.Boolean loaded)
         {
             if (loaded)
             {
+                // usersIDS is shared by all calls. It is cleared in the callback, which fills and
+                // copies it without a break, so the ids from another table do not join this one.
+                this.usersIDS.Clear();
                 this.columnOneText.text = "Loading Scores";
-                total = this.gc_leaderboard.scores.Length;
+                total = leaderboard.scores.Length;
                 scores = String.Empty;
-                foreach (UnityEngine.SocialPlatforms.IScore score in this.gc_leaderboard.scores)
+                foreach (UnityEngine.SocialPlatforms.IScore score in leaderboard.scores)
                 {
                     scores = (scores + (score.formattedValue + "\n"));
                     this.usersIDS.Push(score.userID);
@@ -202,8 +205,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// An older weekly-only version of GetScoresGameCenter. It does not check whether loading
-    /// worked and sets no range.
+    /// An older weekly-only version of GetScoresGameCenter. It sets no range.
     /// </summary>
     public virtual void GetLastWeekScoresGameCenter(System.String lvl)
     {
@@ -218,12 +220,19 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         this.gc_leaderboard = UnityEngine.Social.CreateLeaderboard();
         this.gc_leaderboard.id = "hiscore";
         this.gc_leaderboard.timeScope = UnityEngine.SocialPlatforms.TimeScope.Week;
-        this.usersIDS.Clear();
-        this.gc_leaderboard.LoadScores(delegate (System.Boolean loaded)
+        UnityEngine.SocialPlatforms.ILeaderboard leaderboard = this.gc_leaderboard;
+        leaderboard.LoadScores(delegate (System.Boolean loaded)
         {
+            if (!loaded)
+            {
+                this.columnOneText.text = "an error has occurred";
+                this.columnTwoText.text = "you need to be online and log into GameCenter";
+                return;
+            }
+            this.usersIDS.Clear();
             this.columnOneText.text = "Loading Scores";
-            total = this.gc_leaderboard.scores.Length;
-            foreach (UnityEngine.SocialPlatforms.IScore score in this.gc_leaderboard.scores)
+            total = leaderboard.scores.Length;
+            foreach (UnityEngine.SocialPlatforms.IScore score in leaderboard.scores)
             {
                 scores = (scores + (score.formattedValue + "\n"));
                 this.usersIDS.Push(score.userID);
@@ -235,8 +244,9 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             {
                 users[i] = ((System.String)this.usersIDS[i]);
             }
-            // Indexing users[0] fails when the leaderboard returns no scores.
-            this.columnOneText.text = users[0];
+            // The first id shows until the names arrive; an empty leaderboard has none.
+            if (total > 0)
+                this.columnOneText.text = users[0];
             UnityEngine.Social.LoadUsers(users, delegate (UnityEngine.SocialPlatforms.IUserProfile[] profiles)
             {
                 this.columnOneText.text = "Names loaded";

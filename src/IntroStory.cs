@@ -356,10 +356,11 @@ public class IntroStory : MonoBehaviour
 		//Most Androids == 1.5    FOV: 51.09400000
 		//Windows 1.25  FOV: 61.31280000
 		//get rid of long decimals on cameraAspect
-		cameraString = cameraAspect.ToString("F2");
+		cameraString = cameraAspect.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
 		// "F2" rounds to two places, e.g. 1024x768 gives 1.3333 and "1.33". An aspect with no case
 		// keeps the camera size set in the scene.
 		switch(cameraString){
+			case "1.78":
 			case "1.77":
 				camera.orthographicSize = 43.3f;
 			break;

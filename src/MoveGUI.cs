@@ -19,7 +19,7 @@ public class MoveGUI : MonoBehaviour
 	{
 		cameraAspect = FindCameraAspect();
 		//get rid of long decimals on cameraAspect
-		cameraString = cameraAspect.ToString("F2");
+		cameraString = cameraAspect.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
 		Vector3 position = transform.position;
 		switch(cameraString){
 			case "1.78":

@@ -242,8 +242,9 @@ public class Outro : MonoBehaviour
 		//Most Androids == 1.5    FOV: 51.09400000
 		//Windows 1.25  FOV: 61.31280000
 		//get rid of long decimals on cameraAspect
-		cameraString = cameraAspect.ToString("F2");
+		cameraString = cameraAspect.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
 		switch(cameraString){
+			case "1.78":
 			case "1.77":
 				camera.orthographicSize = 43.3f;
 			break;

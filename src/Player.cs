@@ -699,9 +699,9 @@ public class Player : MonoBehaviour
 		direction.x = 0;
 		direction.y = 0;
 		animation.Play("invertShip");
+		yield return new WaitForSeconds(0.2f);
 		if (!(destroyed))
 		{
-			yield return new WaitForSeconds(0.2f);
 			playerEngineParticles.Play();
 			controlEnabled = true;
 			playerSpeedParticles.localPosition = new Vector3(0, 0, -50);
@@ -964,7 +964,7 @@ public class Player : MonoBehaviour
 	public virtual void moveGUI()
 	{
 		cameraAspect = FindCameraAspect();
-		cameraString = cameraAspect.ToString("F2");
+		cameraString = cameraAspect.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
 		// The aspect ratio is matched as text with two decimals. For example, 1280 × 800 gives
 		// "1.60" and 1024 × 768 gives "1.33". Any unlisted ratio falls through to the default,
 		// which uses the same positions as "1.77".

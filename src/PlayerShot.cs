@@ -501,8 +501,8 @@ public void Chain ( float cx ){
 		}
 
 public void newScore (){
-		// The "#,#" format adds group separators, for example 12345 becomes "12,345".
-		this.scoreText.text = this.score.ToString("#,#");
+		// The "#,0" format adds group separators, for example 12345 becomes "12,345", and shows 0.
+		this.scoreText.text = this.score.ToString("#,0");
 		}
 
 public void newMultiplier (){

@@ -131,6 +131,7 @@ public class StartManager : MonoBehaviour {
     public void StartArcade()
     {
         isTimerString = "0";
+        singleLevel = 0;
         levelToLoad = "Instruction";
     }
     public void PracticeLevelOne()

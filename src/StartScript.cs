@@ -371,19 +371,16 @@ public class StartScript : MonoBehaviour
 		userInfo = "Loading";
 		// The wait gives the title screen time to appear before platform sign-in is attempted.
 		yield return new WaitForSeconds(1f);
-		// Sign-in runs on OSX only when noGC is false, and on iPhone only when noGC is true.
-		// Because of this, SaveCubes is skipped inside it on iPhone, since SaveCubes also requires
-		// noGC to be false.
-		if ((Application.platform == RuntimePlatform.OSXPlayer && !noGC) || (Application.platform == RuntimePlatform.IPhonePlayer && noGC))
+		// Sign-in runs on OSX and iPhone when noGC is false, as SaveCubes requires.
+		if ((Application.platform == RuntimePlatform.OSXPlayer && !noGC) || (Application.platform == RuntimePlatform.IPhonePlayer && !noGC))
 		{
 			if (!Social.localUser.authenticated)
 			{
 				Social.localUser.Authenticate(new Action<bool>(ProcessAuthentication));
 			}
-			// Authenticate is asynchronous, so this check usually still sees the old state. When
-			// sign-in has not finished yet, a second request is issued. ProcessAuthentication
-			// calls SaveCubes on success.
-			if (Social.localUser.authenticated)
+			// A player already signed in reports at once; otherwise ProcessAuthentication calls
+			// SaveCubes on success.
+			else if (Social.localUser.authenticated)
 			{
 				SaveCubes();
 			}
@@ -599,9 +596,7 @@ public class StartScript : MonoBehaviour
 
 	public virtual void NewText()
 	{
-		// The "#.#" format prints nothing for 0, so a new player sees an empty cube count. Whole
-		// numbers print with no decimal part.
-		creditsMesh.text = "Welcome back, " + playerName + "\n\ncubes destroyed: " + totalCubesNumber.ToString("#.#") + "\n" + progressText + "\n\nCredits: " + creditsNumber;
+		creditsMesh.text = "Welcome back, " + playerName + "\n\ncubes destroyed: " + totalCubesNumber.ToString("0") + "\n" + progressText + "\n\nCredits: " + creditsNumber;
 	}
 
 	public virtual void OnGUI()
@@ -1404,8 +1399,7 @@ public class StartScript : MonoBehaviour
 		coverledegout.SetActive(false);
 		coverAlldegrees.SetActive(false);
 		coverContact.SetActive(false);
-		// This table differs from the one in SoundtrackOn for several indices, and it covers only
-		// 0 to 10.
+		// The same covers as in SoundtrackOn, for 0 to 10 only.
 		switch (linkToMusicManager.songsnumber)
 		{
 		case 0:
@@ -1424,7 +1418,7 @@ public class StartScript : MonoBehaviour
 			coverQubit.SetActive(true);
 			break;
 		case 5:
-			coverledegout.SetActive(true);
+			coverQubit.SetActive(true);
 			break;
 		case 6:
 			coverledegout.SetActive(true);
@@ -1433,13 +1427,13 @@ public class StartScript : MonoBehaviour
 			coverledegout.SetActive(true);
 			break;
 		case 8:
-			coverQubit.SetActive(true);
+			coverAlldegrees.SetActive(true);
 			break;
 		case 9:
-			coverQubit.SetActive(true);
+			coverledegout.SetActive(true);
 			break;
 		case 10:
-			coverContact.SetActive(true);
+			coverQubit.SetActive(true);
 			break;
 		}
 	}

@@ -22,9 +22,10 @@ public class cameraFOV : MonoBehaviour {
 		cameraAspect = FindCameraAspect();
 		// Two decimals make the ratio comparable as text, for example 1280x800 gives 1.6 and
 		// "1.60", and 1024x768 gives 1.3333 and "1.33".
-		cameraString = cameraAspect.ToString("F2");
+		cameraString = cameraAspect.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
 		
   		switch(cameraString){  
+    		case "1.78":
     		case "1.77":  
    			camera.orthographicSize = 43.3f; 
     		break;  

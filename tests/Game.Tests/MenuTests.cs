@@ -79,11 +79,12 @@ public class MenuTests : EngineTest
 	[Fact]
 	public void J03_IntroStory_FadesTheCaptionsInAndOutInTheirOrderAndLoadsStart()
 	{
+		(Screen.width, Screen.height) = (1920, 1080);
 		UnityEngine.Object.Instantiate(Scenes.MusicPrefab());
 		string[] names = { "1", "1a", "2", "3", "4", "5" };
 		TextFade[] texts = names.Select(n => Part<TextFade>(n, t => { t.fadeTime = 0.5f; t.opaque = Opaque; t.transp = Transp; })).ToArray();
 		Transform[] slides = Enumerable.Range(1, 5).Select(n => Part<MoveSlide>("S" + n, m => { m.start = m.transform; m.vel = 2; }).transform).ToArray();
-		Make<IntroStory>("Story", s =>
+		IntroStory story = Make<IntroStory>("Story", s =>
 		{
 			s.gameObject.AddComponent<Camera>();
 			(s.scene1, s.scene2, s.scene3, s.scene4, s.scene5) = (slides[0], slides[1], slides[2], slides[3], slides[4]);
@@ -105,6 +106,7 @@ public class MenuTests : EngineTest
 				}
 		}
 		Assert.Equal("+1 +1a -1 -1a +2 +3 -2 -3 +4 -4 +5 -5", string.Join(" ", seen));
+		Assert.Equal(43.3f, story.camera.orthographicSize);
 		Assert.Equal("Start", Host.LoadedLevel);
 		Assert.Single(Host.Objects, g => g.name == "Music(Clone)");
 		Assert.Empty(Host.Errors);
@@ -130,6 +132,11 @@ public class MenuTests : EngineTest
 		Host.Press("Next");
 		Host.Frame();
 		Assert.Equal("Le degout", menu.linkToMusicManager.audio.clip.name);
+
+		Host.Platform = RuntimePlatform.IPhonePlayer;
+		Scenes.Menu();
+		Host.RunSeconds(1.1f);
+		Assert.Equal(600, Reported("totalCubesiOS"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -309,6 +316,7 @@ public class MenuTests : EngineTest
 		Assert.Equal(new[] { 3, 1 }, Prefs("Run", "singleLevel"));
 
 		menu = OlderMenu();
+		menu.SendMessage("PracticeLevelOne", 0);
 		menu.SendMessage("StartArcade", 0);
 		menu.SendMessage("StartSpeedFast", 0);
 		Host.Frame();

@@ -145,6 +145,8 @@ public class OnlineTests : EngineTest, IDisposable
 		}
 
 		menu.SendMessage("AuthGameCenter", 0);
+		t.GetLastWeekScoresGameCenter("0");
+		Assert.Equal("||", Shown(t));
 		Social.ReportScore(400, "hiscoreiOS", ok => { });
 		Social.ReportScore(700, "hiscoreiOS", ok => { });
 		Social.ReportScore(900, "hiscore", ok => { });

@@ -156,8 +156,10 @@ public class ScoreTests : EngineTest
 		int loads = 0;
 		Host.Scenes["Def0"] = () => loads++;
 		Set(new object[] { "Run", 0, "timer", 12 });
+		(Screen.width, Screen.height) = (1920, 1080);
 		Outro outro = BuildOutro();
 		Host.Frame();
+		Assert.Equal(43.3f, outro.camera.orthographicSize);
 		Assert.Equal(new[] { "finishTheGame", "finishNoContinue", "insane" }, Achievements());
 		Assert.Equal(new[] { 1, 1, 45, 15, 120 }, new[] { "Run", "runUnlocked", "timer", "timerUp", "maxTimer" }.Select(k => PlayerPrefs.GetInt(k)));
 		Assert.Equal("new speed unlocked: insane", outro.speedText.text);
@@ -205,7 +207,7 @@ public class ScoreTests : EngineTest
 		});
 		Host.Frame();
 		Assert.Equal(styles[2], skins.allMaterials.Select(m => (Texture2D)m.mainTexture));
-		foreach (int style in new[] { 1, 2, 3, 0 })
+		foreach (int style in new[] { 3, 0 })
 		{
 			skins.SendMessage("ChangeMats");
 			Assert.Equal(styles[style], skins.allMaterials.Select(m => (Texture2D)m.mainTexture));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -136,6 +137,11 @@ public class ShipTests : EngineTest
 		Assert.True(main.gameObject.activeSelf);
 		Assert.Equal("Qubit", Song());
 
+		Push("Vertical", -1);
+		Push("Vertical", 1);
+		Host.RunSeconds(0.3f);
+		Assert.Equal(new[] { true, false }, b.Select(x => x.focused));
+		Assert.Equal(b[1].baseColor, b[1].renderer.material.color);
 		Push("Vertical", 1);
 		Assert.Equal(0, main.focus);
 		Push("Vertical", -1);
@@ -539,10 +545,19 @@ public class ShipTests : EngineTest
 	{
 		Player p = Level();
 		foreach (var (w, h, size, guiX, scoreX, energyX) in new[] { (1024, 768, 57.62f, -22.5f, -14f, 10f), (960, 640, 51.094f, -25.3f, -15f, 11f),
-			(1280, 1024, 61.3128f, -21f, -13f, 9f), (1136, 640, 43.3f, -10f, -17f, 14f), (1920, 1080, 50f, -30.4f, -17f, 14f) })
+			(1280, 1024, 61.3128f, -21f, -13f, 9f), (1136, 640, 43.3f, -10f, -17f, 14f), (1920, 1080, 43.3f, -30.4f, -17f, 14f) })
 		{
 			Assert.Equal((size, guiX), Fit(w, h));
 			Assert.Equal((scoreX, energyX), (p.scoreTransform.position.x, p.energyTransform.position.x));
 		}
+
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal((57.62f, -22.5f), Fit(1024, 768));
+			Assert.Equal((-14f, 10f), (p.scoreTransform.position.x, p.energyTransform.position.x));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 }
