@@ -380,13 +380,9 @@ public class StartScript : MonoBehaviour
 			}
 			// A player already signed in reports at once; otherwise ProcessAuthentication calls
 			// SaveCubes on success.
-			else if (Social.localUser.authenticated)
-			{
-				SaveCubes();
-			}
 			else
 			{
-				Social.localUser.Authenticate(new Action<bool>(ProcessAuthentication));
+				SaveCubes();
 			}
 		}
 		yield return null;
