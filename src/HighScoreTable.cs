@@ -139,14 +139,11 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope scope, UnityEngine.SocialPlatforms.UserScope usrScope, string leaderId)
     {
-        System.String names = default(System.String);
-        System.String scores = default(System.String);
-        System.Int32 total = default(System.Int32);
+        System.String names = null;
+        System.String scores = null;
+        System.Int32 total = 0;
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
-        names = null;
-        scores = null;
-        total = 0;
         this.gc_leaderboard = UnityEngine.Social.CreateLeaderboard();
         this.gc_leaderboard.id = leaderId;
         this.gc_leaderboard.range = new UnityEngine.SocialPlatforms.Range(1, 20);
@@ -171,10 +168,9 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
                     this.usersIDS.Push(score.userID);
                 }
                 this.columnTwoText.text = scores;
-                System.String[] users = null;
                 // The array is sized by the number of scores. The copy loop goes by
                 // usersIDS.length, which the Clear above keeps equal to that number.
-                users = new System.String[total];
+                System.String[] users = new System.String[total];
                 for (int i = 0; i < this.usersIDS.length; i++)
                 {
                     users[i] = ((System.String)this.usersIDS[i]);
@@ -209,14 +205,11 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void GetLastWeekScoresGameCenter(System.String lvl)
     {
-        System.String names = default(System.String);
-        System.String scores = default(System.String);
-        System.Int32 total = default(System.Int32);
+        System.String names = null;
+        System.String scores = null;
+        System.Int32 total = 0;
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
-        names = null;
-        scores = null;
-        total = 0;
         this.gc_leaderboard = UnityEngine.Social.CreateLeaderboard();
         this.gc_leaderboard.id = "hiscore";
         this.gc_leaderboard.timeScope = UnityEngine.SocialPlatforms.TimeScope.Week;
@@ -238,8 +231,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
                 this.usersIDS.Push(score.userID);
             }
             this.columnTwoText.text = scores;
-            System.String[] users = null;
-            users = new System.String[total];
+            System.String[] users = new System.String[total];
             for (int i = 0; i < this.usersIDS.length; i++)
             {
                 users[i] = ((System.String)this.usersIDS[i]);
@@ -269,10 +261,9 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             this.titleText.text = "High Scores - Last week";
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
-        System.String url = default(System.String);
-        url = "https://www.scoreoid.com/api/getBestScores";
+        System.String url = "https://www.scoreoid.com/api/getBestScores";
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
-        System.Int32 numberLevel = default(System.Int32);
+        System.Int32 numberLevel;
         System.Int32.TryParse(lvl, out numberLevel);
         System.DateTime oldDate = System.DateTime.Now.AddDays((-7));
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
@@ -302,24 +293,18 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         System.String textNames = default(System.String);
         // Names are taken from the username attribute of each player node in the first scores
         // element.
-        System.Collections.IEnumerator nameEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>player"));
-        while (nameEnumerator.MoveNext())
+        foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            XMLNode n = ((XMLNode)nameEnumerator.Current);
-            textNames = (textNames + (n.GetValue("@username") + "\n"));
-            UnityScript.Lang.UnityRuntimeServices.Update(nameEnumerator, n);
+            textNames = (textNames + (player.GetValue("@username") + "\n"));
         }
         this.columnOneText.text = textNames;
         System.String textScores = default(System.String);
-        System.Int32 i = default(System.Int32);
-        i = 0;
+        System.Int32 i = 0;
         // The second pass reads scores by position, player>i, from the root node instead of from
-        // ns. Because of this it needs the same order as the name pass so each score stays on the
+        // the loop's player node. Because of this it needs the same order as the name pass so each score stays on the
         // line of its name.
-        System.Collections.IEnumerator scoreEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>player"));
-        while (scoreEnumerator.MoveNext())
+        foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            XMLNode ns = ((XMLNode)scoreEnumerator.Current);
             // The "#,#" format prints 0 as an empty string, so the first line of this log is
             // blank.
             UnityEngine.Debug.Log(i.ToString("#,#"));
@@ -340,10 +325,9 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             this.titleText.text = "High Scores - Today";
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
-        System.String url = default(System.String);
-        url = "https://www.scoreoid.com/api/getBestScores";
+        System.String url = "https://www.scoreoid.com/api/getBestScores";
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
-        System.Int32 numberLevel = default(System.Int32);
+        System.Int32 numberLevel;
         System.Int32.TryParse(lvl, out numberLevel);
         System.DateTime oldDate = System.DateTime.Now.AddDays((-1));
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
@@ -369,21 +353,15 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         XMLParser parser = new XMLParser();
         XMLNode node = parser.Parse(www.text);
         System.String textNames = default(System.String);
-        System.Collections.IEnumerator nameEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>player"));
-        while (nameEnumerator.MoveNext())
+        foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            XMLNode n = ((XMLNode)nameEnumerator.Current);
-            textNames = (textNames + (n.GetValue("@username") + "\n"));
-            UnityScript.Lang.UnityRuntimeServices.Update(nameEnumerator, n);
+            textNames = (textNames + (player.GetValue("@username") + "\n"));
         }
         this.columnOneText.text = textNames;
         System.String textScores = default(System.String);
-        System.Int32 i = default(System.Int32);
-        i = 0;
-        System.Collections.IEnumerator scoreEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>player"));
-        while (scoreEnumerator.MoveNext())
+        System.Int32 i = 0;
+        foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            XMLNode ns = ((XMLNode)scoreEnumerator.Current);
             UnityEngine.Debug.Log(i.ToString("#,#"));
             textScores = textScores + node.GetValue("scores>0>player>" + i + ">score>0>@score") + "\n";
             i = i + 1;
@@ -403,10 +381,9 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             this.titleText.text = "High Scores - All time";
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
-        System.String url = default(System.String);
-        url = "https://www.scoreoid.com/api/getBestScores";
+        System.String url = "https://www.scoreoid.com/api/getBestScores";
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
-        System.Int32 numberLevel = default(System.Int32);
+        System.Int32 numberLevel;
         System.Int32.TryParse(lvl, out numberLevel);
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
         form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
@@ -429,21 +406,15 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         XMLParser parser = new XMLParser();
         XMLNode node = parser.Parse(www.text);
         System.String textNames = default(System.String);
-        System.Collections.IEnumerator nameEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>player"));
-        while (nameEnumerator.MoveNext())
+        foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            XMLNode n = ((XMLNode)nameEnumerator.Current);
-            textNames = (textNames + (n.GetValue("@username") + "\n"));
-            UnityScript.Lang.UnityRuntimeServices.Update(nameEnumerator, n);
+            textNames = (textNames + (player.GetValue("@username") + "\n"));
         }
         this.columnOneText.text = textNames;
         System.String textScores = default(System.String);
-        System.Int32 i = default(System.Int32);
-        i = 0;
-        System.Collections.IEnumerator scoreEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>player"));
-        while (scoreEnumerator.MoveNext())
+        System.Int32 i = 0;
+        foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            XMLNode ns = ((XMLNode)scoreEnumerator.Current);
             UnityEngine.Debug.Log(i.ToString());
             textScores = textScores + node.GetValue("scores>0>player>" + i + ">score>0>@score") + "\n";
             i = i + 1;
@@ -461,8 +432,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             this.titleText.text = "High Scores - Player";
         this.columnOneText.text = "Loading";
         this.columnTwoText.text = "Score";
-        System.String url = default(System.String);
-        url = "https://www.scoreoid.com/api/getPlayerScores";
+        System.String url = "https://www.scoreoid.com/api/getPlayerScores";
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
         form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
@@ -483,12 +453,9 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         System.String textScores = default(System.String);
         // Here the score nodes are read straight from scores>0>score. There are no player nodes as
         // in the best-scores reply.
-        System.Collections.IEnumerator scoreEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(node.GetNodeList("scores>0>score"));
-        while (scoreEnumerator.MoveNext())
+        foreach (XMLNode score in node.GetNodeList("scores>0>score"))
         {
-            XMLNode n = ((XMLNode)scoreEnumerator.Current);
-            textScores = (textScores + (n.GetValue("@score") + "\n"));
-            UnityScript.Lang.UnityRuntimeServices.Update(scoreEnumerator, n);
+            textScores = (textScores + (score.GetValue("@score") + "\n"));
         }
         this.columnOneText.text = pname;
         this.columnTwoText.text = textScores;
@@ -500,8 +467,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator GetCubeKilled(System.String pname)
     {
-        System.String url = default(System.String);
-        url = "https://www.scoreoid.com/api/getPlayerField";
+        System.String url = "https://www.scoreoid.com/api/getPlayerField";
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
         form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
