@@ -237,7 +237,7 @@ public class Player : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		if ((((Application.platform == RuntimePlatform.Android) || (Application.platform == RuntimePlatform.IPhonePlayer))))
+		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			autoShotTiming = 0.075f;
 			mobileControl = PlayerPrefs.GetInt("MobileControl");
@@ -269,15 +269,15 @@ public class Player : MonoBehaviour
 		// screen is the steering stick and the right half is the swipe area. The fire, U-turn and
 		// pause rectangles overlap the right half and are tested before it in Update.
 		leftStickBounds = new Rect(0, 0, (Screen.width / 2), Screen.height);
-		rightStickBounds = new Rect((Screen.width / 2), 0, Screen.width, Screen.height);
+		rightStickBounds = new Rect(Screen.width / 2, 0, Screen.width, Screen.height);
 		// A 100 × 50 pixel pause button in the top-right corner, because y = Screen.height - 50 is
 		// measured from the bottom.
-		pauseButtonBounds = new Rect((Screen.width - 100), (Screen.height - 50), 100, (50));
+		pauseButtonBounds = new Rect(Screen.width - 100, Screen.height - 50, 100, 50);
 		// The fire zone starts 130 px from the right edge. The U-turn zone covers the 130 px to
 		// its left. Each rectangle's width reaches at least to the screen edge, so every touch at
 		// the far right counts as fire.
-		fireTouchBounds = new Rect((Screen.width - 130), 0, Screen.width, Screen.height);
-		uturnTouchBounds = new Rect((Screen.width - 260), 0, (130), Screen.height);
+		fireTouchBounds = new Rect(Screen.width - 130, 0, Screen.width, Screen.height);
+		uturnTouchBounds = new Rect(Screen.width - 260, 0, 130, Screen.height);
 		capitalShipExplosion = (ParticleSystem)GameObject.Find("CapitalShipExplosion").GetComponent(typeof(ParticleSystem));
 		fadeCamera.SetActive(true);
 		fadeCamera.SendMessage("FadeIn");
@@ -296,14 +296,14 @@ public class Player : MonoBehaviour
 		// The bullet trail follows the ship at a fixed local offset. The same offset is passed to
 		// ActivateTrail so the spawn point and the follow point match.
 		sciaController = PoolManager.Pools["Enemy"].Spawn(scia, thisTransform.TransformPoint(0f, 0.119f, 0.6964722f), thisTransform.rotation);
-		linktoSciaProiettili = (SciaAli)((Component)sciaController).GetComponent("SciaAli");
+		linktoSciaProiettili = (SciaAli)sciaController.GetComponent("SciaAli");
 		linktoSciaProiettili.ActivateTrail(ship, new Vector3(0f, 0.119f, 0.6964722f));
 	}
 	public virtual IEnumerator Kill()
 	{
 		// Guards against a second kill while the one-second death sequence is still running.
 		// OnCollisionEnter can fire again before the collider is disabled.
-		if (!(destroyed))
+		if (!destroyed)
 		{
 			StartCoroutine(linktoSciaProiettili.CancelTrail());
 			controlEnabled = false;
@@ -316,7 +316,7 @@ public class Player : MonoBehaviour
 			shipMesh.renderer.enabled = false;
 			// iPhone spawns the explosion variant without the extra effect. Every other platform
 			// spawns the full one.
-			if ((Application.platform == RuntimePlatform.IPhonePlayer))
+			if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
 				PoolManager.Pools["Player"].Spawn(playerExplosionNoEffect, thisTransform.position, Quaternion.identity);
 			}
@@ -341,7 +341,7 @@ public class Player : MonoBehaviour
 			yield return new WaitForSeconds(1);
 			// The run ends only when no timer is active and no lives remain. Otherwise the ship
 			// respawns at startPoint, facing forward.
-			if (((linktoScoreController.isTimer == 0) && (lifeNumber <= 0)))
+			if (linktoScoreController.isTimer == 0 && lifeNumber <= 0)
 			{
 				PlayerPrefs.SetInt("totalCubes", (int)linktoScoreController.totalCubes);
 				PlayerPrefs.SetInt("hiScore", linktoScoreController.score);
@@ -354,7 +354,7 @@ public class Player : MonoBehaviour
 			rotate = false;
 			controlEnabled = true;
 			shipMesh.renderer.enabled = true;
-			if ((firstPerson))
+			if (firstPerson)
 			{
 				shipMesh.renderer.enabled = false;
 			}
@@ -375,7 +375,7 @@ public class Player : MonoBehaviour
 			controlEnabled = true;
 			rebornEffect.Play();
 			sciaController = PoolManager.Pools["Enemy"].Spawn(scia, ship.TransformPoint(0f, 0.119f, 0.6964722f), ship.rotation);
-			linktoSciaProiettili = (SciaAli)((Component)sciaController).GetComponent("SciaAli");
+			linktoSciaProiettili = (SciaAli)sciaController.GetComponent("SciaAli");
 			linktoSciaProiettili.ActivateTrail(ship, new Vector3(0f, 0.119f, 0.6964722f));
 		}
 	}
@@ -383,31 +383,31 @@ public class Player : MonoBehaviour
 	public virtual void Update()
 	{
 		moveGUI();
-		if ((((Application.platform == RuntimePlatform.Android) || (Application.platform == RuntimePlatform.IPhonePlayer))))
+		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			int length = Input.touchCount;
 			for (int i = 0; i < length; i++)
 			{
 				Touch theTouch = Input.GetTouch(i);
-				if ((theTouch.phase == TouchPhase.Began))
+				if (theTouch.phase == TouchPhase.Began)
 				{
-					if (!(pauseButtonDown))
+					if (!pauseButtonDown)
 					{
 						// Pause is checked first and does not `continue`. The same touch can still
 						// go on to claim the U-turn, fire or stick zones below.
 						pauseButtonDown = IsThumbInsideBounds(theTouch.position, pauseButtonBounds);
-						if ((pauseButtonDown))
+						if (pauseButtonDown)
 						{
-							((Behaviour)linktoPauseMenu).enabled = true;
+							linktoPauseMenu.enabled = true;
 							linktoPauseMenu.InPause();
 							Time.timeScale = 0;
 							paused = true;
 						}
 					}
-					if (!(uturnTouchDown))
+					if (!uturnTouchDown)
 					{
 						uturnTouchDown = IsThumbInsideBounds(theTouch.position, uturnTouchBounds);
-						if ((uturnTouchDown))
+						if (uturnTouchDown)
 						{
 							RotateShip();
 							uturnTouchId = theTouch.fingerId;
@@ -418,33 +418,33 @@ public class Player : MonoBehaviour
 							continue;
 						}
 					}
-					if (!(fireTouchDown))
+					if (!fireTouchDown)
 					{
 						fireTouchDown = IsThumbInsideBounds(theTouch.position, fireTouchBounds);
-						if ((fireTouchDown))
+						if (fireTouchDown)
 						{
-							if (!((paused)) && !((destroyed))) StartCoroutine(ShotMissileSingle());
+							if (!paused && !destroyed) StartCoroutine(ShotMissileSingle());
 							fireTouchId = theTouch.fingerId;
 							continue;
 						}
 					}
-					if (!(leftStickDown))
+					if (!leftStickDown)
 					{
 						leftStickDown = IsThumbInsideBounds(theTouch.position, leftStickBounds);
-						if ((leftStickDown))
+						if (leftStickDown)
 						{
 							// In tilt mode (mobileControl 1) the left half acts as a U-turn button
 							// rather than a stick.
-							if ((mobileControl == 1)) RotateShip();
+							if (mobileControl == 1) RotateShip();
 							leftStickTouchId = theTouch.fingerId;
 							leftStickCenter = theTouch.position;
 							continue;
 						}
 					}
-					if (!(rightStickDown))
+					if (!rightStickDown)
 					{
 						rightStickDown = IsThumbInsideBounds(theTouch.position, rightStickBounds);
-						if ((rightStickDown))
+						if (rightStickDown)
 						{
 							rightStickTouchId = theTouch.fingerId;
 							rightStickCenter = theTouch.position;
@@ -455,106 +455,106 @@ public class Player : MonoBehaviour
 				}
 				else if (theTouch.phase == TouchPhase.Moved)
 				{
-					if (((leftStickDown) && (leftStickTouchId == theTouch.fingerId)))
+					if (leftStickDown && leftStickTouchId == theTouch.fingerId)
 					{
 						lDiff = (theTouch.position - leftStickCenter);
 						// lDiff is in pixels, so any drag longer than 1 px becomes a unit vector.
 						// The stick therefore gives direction only, with no gradual deflection.
 						// For example, a drag of (30, 40) becomes (0.6, 0.8).
-						if (!(lDiff.sqrMagnitude <= 1)) lDiff.Normalize();
+						if (lDiff.sqrMagnitude > 1) lDiff.Normalize();
 					}
 				}
 				else if (theTouch.phase == TouchPhase.Stationary)
 				{
-					if (((fireTouchDown) && (fireTouchId == theTouch.fingerId)))
+					if (fireTouchDown && fireTouchId == theTouch.fingerId)
 					{
-						if (!((paused)) && !((destroyed))) StartCoroutine(ShotMissile());
+						if (!paused && !destroyed) StartCoroutine(ShotMissile());
 					}
-					if (((rightStickDown) && (rightStickTouchId == theTouch.fingerId)))
+					if (rightStickDown && rightStickTouchId == theTouch.fingerId)
 					{
 						touchTimeRight = (Time.time - startTimeRight);
 					}
 				}
 				else if (theTouch.phase == TouchPhase.Ended || theTouch.phase == TouchPhase.Canceled)
 				{
-					if (((leftStickDown) && (leftStickTouchId == theTouch.fingerId)))
+					if (leftStickDown && leftStickTouchId == theTouch.fingerId)
 					{
 						lDiff = new Vector2(0,0);
 						leftStickDown = false;
 						leftStickTouchId = -1;
 					}
-					if (((fireTouchDown) && (fireTouchId == theTouch.fingerId)))
+					if (fireTouchDown && fireTouchId == theTouch.fingerId)
 					{
 						fireTouchDown = false;
 						fireTouchId = -1;
 					}
-					if (((uturnTouchDown) && (uturnTouchId == theTouch.fingerId)))
+					if (uturnTouchDown && uturnTouchId == theTouch.fingerId)
 					{
 						uturnTouchDown = false;
 						uturnTouchId = -1;
 					}
-					if (((rightStickDown) && (rightStickTouchId == theTouch.fingerId)))
+					if (rightStickDown && rightStickTouchId == theTouch.fingerId)
 					{
 						rDiff = new Vector2(0,0);
 						rightStickDown = false;
 						rightStickTouchId = -1;
 						touchTimeRight = (Time.time - startTimeRight);
-						swipeX = Mathf.Abs((theTouch.position.x - rightStickCenter.x));
-						swipeY = Mathf.Abs((theTouch.position.y - rightStickCenter.y));
+						swipeX = Mathf.Abs(theTouch.position.x - rightStickCenter.x);
+						swipeY = Mathf.Abs(theTouch.position.y - rightStickCenter.y);
 						// A horizontal swipe is checked first and wins over a vertical one. It
 						// must be longer than minSwipeDistX and shorter in time than maxSwipeTime.
 						// A right swipe skips to the next song and a left swipe goes back.
-						if ((!((swipeX <= minSwipeDistX)) && ((couldBeSwipe == true) && !((touchTimeRight >= maxSwipeTime)))))
+						if (swipeX > minSwipeDistX && couldBeSwipe && touchTimeRight < maxSwipeTime)
 						{
-							swipeDirection = Mathf.Sign((theTouch.position.x - rightStickCenter.x));
-							if (!(swipeDirection < 1)) linkToMusicManager.NextSong();
-							else if (!(swipeDirection >= 1)) linkToMusicManager.PrevSong();
+							swipeDirection = Mathf.Sign(theTouch.position.x - rightStickCenter.x);
+							if (swipeDirection >= 1) linkToMusicManager.NextSong();
+							else if (swipeDirection < 1) linkToMusicManager.PrevSong();
 						}
-						else if ((!((swipeY <= minSwipeDistY)) && ((couldBeSwipe == true) && !((touchTimeRight >= maxSwipeTime)))))
+						else if (swipeY > minSwipeDistY && couldBeSwipe && touchTimeRight < maxSwipeTime)
 						{
-							swipeDirection = Mathf.Sign((theTouch.position.y - rightStickCenter.y));
+							swipeDirection = Mathf.Sign(theTouch.position.y - rightStickCenter.y);
 							// Only an upward vertical swipe (positive y, since the origin is at
 							// the bottom) switches the camera view. A downward swipe does nothing.
-							if (!(swipeDirection < 1)) ChangeView();
+							if (swipeDirection >= 1) ChangeView();
 						}
 					}
 				}
 			}
-			if (((controlEnabled) && !((paused)) && !((destroyed))))
+			if (controlEnabled && !paused && !destroyed)
 			{
-				if ((mobileControl == 0)) direction = (Vector3)lDiff;
-				else if ((mobileControl == 1))
+				if (mobileControl == 0) direction = lDiff;
+				else if (mobileControl == 1)
 				{
 					// The calibration rotation is applied to the filtered reading, so the pose
 					// held at Start counts as level.
 					Vector3 fixedAccelerometer = calibrationRotation * LowPassFilterAccelerometer();
-					direction.x = (fixedAccelerometer.x * 6);
-					direction.y = (-fixedAccelerometer.y * 6);
+					direction.x = fixedAccelerometer.x * 6;
+					direction.y = -fixedAccelerometer.y * 6;
 					// A dead zone: a squared length below 0.1 (a length of about 0.32) is treated
 					// as no tilt. Longer inputs are clamped to length 1, so ×6 gives full
 					// deflection from a modest tilt.
-					if (!((direction.sqrMagnitude >= 0.1f))) direction = new Vector3(0,0,0);
-					if (!(direction.sqrMagnitude <= 1)) direction.Normalize();
+					if (direction.sqrMagnitude < 0.1f) direction = new Vector3(0,0,0);
+					if (direction.sqrMagnitude > 1) direction.Normalize();
 				}
 			}
 			else direction = new Vector3(0,0,0);
 		}
-		if ((((Application.platform == RuntimePlatform.OSXEditor) || (Application.platform == RuntimePlatform.OSXPlayer) || (Application.platform == RuntimePlatform.WindowsPlayer))))
+		if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer)
 		{
-			if ((Input.GetButtonDown("Next"))) linkToMusicManager.NextSong();
-			else if ((Input.GetButtonDown("Prev"))) linkToMusicManager.PrevSong();
-			if ((controlEnabled))
+			if (Input.GetButtonDown("Next")) linkToMusicManager.NextSong();
+			else if (Input.GetButtonDown("Prev")) linkToMusicManager.PrevSong();
+			if (controlEnabled)
 			{
 				direction.y = Input.GetAxis("Vertical");
 				direction.x = Input.GetAxis("Horizontal");
-				if ((Input.GetButton("Fire")) && !((paused)) && !((destroyed))) StartCoroutine(ShotMissile());
-				if ((Input.GetButtonDown("Fire")) && !((paused)) && !((destroyed))) StartCoroutine(ShotMissileSingle());
-				if ((Input.GetButtonDown("UTurn")) && !((paused)) && !((destroyed))) RotateShip();
-				if ((Input.GetButtonDown("ChangeView")) && !((paused))) ChangeView();
-				if ((Input.GetButtonDown("RageQuit")) && !((paused))) Application.Quit();
-				if ((Input.GetButtonDown("Pause")) && !((paused)))
+				if (Input.GetButton("Fire") && !paused && !destroyed) StartCoroutine(ShotMissile());
+				if (Input.GetButtonDown("Fire") && !paused && !destroyed) StartCoroutine(ShotMissileSingle());
+				if (Input.GetButtonDown("UTurn") && !paused && !destroyed) RotateShip();
+				if (Input.GetButtonDown("ChangeView") && !paused) ChangeView();
+				if (Input.GetButtonDown("RageQuit") && !paused) Application.Quit();
+				if (Input.GetButtonDown("Pause") && !paused)
 				{
-					((Behaviour)linktoPauseMenu).enabled = true;
+					linktoPauseMenu.enabled = true;
 					linktoPauseMenu.InPause();
 					Time.timeScale = 0;
 					paused = true;
@@ -567,11 +567,11 @@ public class Player : MonoBehaviour
 		{
 			direction.y = -direction.y;
 		}
-		if (!(levelEnded))
+		if (!levelEnded)
 		{
-			if ((controlEnabled))
+			if (controlEnabled)
 			{
-				if (!(destroyed))
+				if (!destroyed)
 				{
 					float z;
 					float x;
@@ -579,20 +579,20 @@ public class Player : MonoBehaviour
 					float camX;
 					// Each frame the ship banks up to 50° and pitches up to 15° toward the input,
 					// closing a deltaTime × 3 share of the gap.
-					z = Mathf.LerpAngle(ship.eulerAngles.z, (direction.x * 50), (Time.deltaTime * 3));
-					x = Mathf.LerpAngle(ship.eulerAngles.x, (direction.y * 15), (Time.deltaTime * 3));
-					camZ = Mathf.LerpAngle(gameCamera.eulerAngles.z, (direction.x * 30), (Time.deltaTime * 5));
-					camX = Mathf.LerpAngle(gameCamera.eulerAngles.x, (direction.y * -5), (Time.deltaTime * 5));
-					if ((firstPerson))
+					z = Mathf.LerpAngle(ship.eulerAngles.z, direction.x * 50, Time.deltaTime * 3);
+					x = Mathf.LerpAngle(ship.eulerAngles.x, direction.y * 15, Time.deltaTime * 3);
+					camZ = Mathf.LerpAngle(gameCamera.eulerAngles.z, direction.x * 30, Time.deltaTime * 5);
+					camX = Mathf.LerpAngle(gameCamera.eulerAngles.x, direction.y * -5, Time.deltaTime * 5);
+					if (firstPerson)
 					{
 						cameraPos = 0;
 						cameraPosY = 0.35f;
 					}
-					else if (!(firstPerson))
+					else if (!firstPerson)
 					{
 						// The third-person camera sits behind the ship, flipping to +10 after a
 						// U-turn because the ship then faces the other way.
-						if (!(rotate)) cameraPos = -10; else if ((rotate)) cameraPos = 10;
+						if (!rotate) cameraPos = -10; else if (rotate) cameraPos = 10;
 						cameraPosY = 2.35f;
 					}
 					gameCamera.localEulerAngles = new Vector3(camX, cameraRot, camZ);
@@ -606,18 +606,18 @@ public class Player : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		Vector3 motion = new Vector3();
-		if (!(levelEnded) && !(destroyed))
+		if (!levelEnded && !destroyed)
 		{
 			// x uses realVel, which a U-turn negates, so steering stays screen-relative. y uses
 			// vel unchanged. z is forward travel, whose sign follows the facing.
-			motion = new Vector3((direction.x * realVel * Time.deltaTime), (direction.y * vel * Time.deltaTime), (speedVel * Time.deltaTime));
+			motion = new Vector3(direction.x * realVel * Time.deltaTime, direction.y * vel * Time.deltaTime, speedVel * Time.deltaTime);
 		}
-		else if ((levelEnded))
+		else if (levelEnded)
 		{
 			// After the level ends, the ship climbs straight up at 250 units per second.
-			motion = new Vector3(0, (250 * Time.deltaTime), 0);
+			motion = new Vector3(0, 250 * Time.deltaTime, 0);
 		}
-		rigidbody.MovePosition((rigidbody.position + motion));
+		rigidbody.MovePosition(rigidbody.position + motion);
 	}
 
 	public virtual void OnCollisionEnter(Collision collision)
@@ -632,13 +632,13 @@ public class Player : MonoBehaviour
 	
 	public virtual void RotateShip()
 	{
-		if (((rotate) && (canRotate)))
+		if (rotate && canRotate)
 		{
 			turnSound.Play();
 			// DirOne turns the ship back to its forward facing. DirTwo turns it to face backward.
 			StartCoroutine(DirOne());
 		}
-		else if (((!(rotate)) && (canRotate)))
+		else if (!rotate && canRotate)
 		{
 			turnSound.Play();
 			StartCoroutine(DirTwo());
@@ -653,7 +653,7 @@ public class Player : MonoBehaviour
 	
 	public virtual IEnumerator DirOne()
 	{
-		if ((firstPerson))
+		if (firstPerson)
 		{
 			shipMesh.renderer.enabled = true;
 		}
@@ -665,7 +665,7 @@ public class Player : MonoBehaviour
 		// Control stays off for 0.2 s while the flip animation plays. The restore is skipped if
 		// the ship died meanwhile.
 		yield return new WaitForSeconds(0.2f);
-		if (!(destroyed))
+		if (!destroyed)
 		{
 			playerEngineParticles.Play();
 			controlEnabled = true;
@@ -682,7 +682,7 @@ public class Player : MonoBehaviour
 			canRotate = false;
 			StartCoroutine(CanRotateAgain());
 		}
-		if ((firstPerson))
+		if (firstPerson)
 		{
 			shipMesh.renderer.enabled = false;
 		}
@@ -690,7 +690,7 @@ public class Player : MonoBehaviour
 	
 	public virtual IEnumerator DirTwo()
 	{
-		if ((firstPerson))
+		if (firstPerson)
 		{
 			shipMesh.renderer.enabled = true;
 		}
@@ -700,7 +700,7 @@ public class Player : MonoBehaviour
 		direction.y = 0;
 		animation.Play("invertShip");
 		yield return new WaitForSeconds(0.2f);
-		if (!(destroyed))
+		if (!destroyed)
 		{
 			playerEngineParticles.Play();
 			controlEnabled = true;
@@ -712,13 +712,13 @@ public class Player : MonoBehaviour
 			shotFacing = 180;
 			// Facing backward, both forward speed and lateral steering speed are negated. This
 			// keeps the ship travelling the same way along z while it faces the other way.
-			speedVel = -(fwdVel);
-			realVel = -(vel);
+			speedVel = -fwdVel;
+			realVel = -vel;
 			rotate = true;
 			canRotate = false;
 			StartCoroutine(CanRotateAgain());
 		}
-		if ((firstPerson))
+		if (firstPerson)
 		{
 			// After a backward U-turn in first person, the field of view is set to 95.
 			gameCamera.camera.fieldOfView = 95;
@@ -730,34 +730,34 @@ public class Player : MonoBehaviour
 	{
 		// Credits are saved here, at level end. Continue changes credits only in memory.
 		PlayerPrefs.SetInt("Credits",credits);
-		if (!(capitalShipExplosion == null)) capitalShipExplosion.Play();
-		if (!(firstPerson))
+		if (capitalShipExplosion != null) capitalShipExplosion.Play();
+		if (!firstPerson)
 		{
 			shipMesh.renderer.enabled = true;
 		}
 		collider.enabled = false;
 		endLevelEffect.Play();
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		shipMesh.renderer.enabled = true;
 		levelEnded = true;
 		controlEnabled = false;
 		playerSpeedParticles.localPosition = new Vector3(0, 50, 0);
 		playerSpeedParticles.eulerAngles = new Vector3(270, 0, 0);
-		if ((rotate)) animation.Play("Vertical2");
-		else if (!(rotate)) animation.Play("Vertical1");
+		if (rotate) animation.Play("Vertical2");
+		else if (!rotate) animation.Play("Vertical1");
 		// Waits 3.4 s for the vertical exit animation before fading out.
-		yield return new WaitForSeconds(((float)1 + 2.4f));
+		yield return new WaitForSeconds(3.4f);
 		fadeCamera.SendMessage("FadeOut");
 	}
 	
 	public virtual IEnumerator ShotMissile()
 	{
-		if ((canFire))
+		if (canFire)
 		{
 			shootSound.Play();
 			Quaternion spawnRotation = Quaternion.Euler(new Vector3(0f, shotFacing, 0f));
-			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(-0.6f, (float)0, (float)-2), spawnRotation);
-			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(0.6f, (float)0, (float)-2), spawnRotation);
+			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(-0.6f, 0, -2), spawnRotation);
+			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(0.6f, 0, -2), spawnRotation);
 			// canFire acts as a cooldown. Holding fire shoots one pair every autoShotTiming
 			// seconds, which is 0.075 s on mobile.
 			canFire = false;
@@ -768,13 +768,13 @@ public class Player : MonoBehaviour
 	
 	public virtual void ChangeView()
 	{
-		if ((firstPerson))
+		if (firstPerson)
 		{
 			gameCamera.camera.fieldOfView = 80;
 			firstPerson = false;
 			shipMesh.renderer.enabled = true;
 		}
-		else if (!(firstPerson))
+		else if (!firstPerson)
 		{
 			gameCamera.camera.fieldOfView = 83;
 			firstPerson = true;
@@ -784,12 +784,12 @@ public class Player : MonoBehaviour
 	
 	public virtual IEnumerator ShotMissileSingle()
 	{
-		if ((singleFire))
+		if (singleFire)
 		{
 			shootSound.Play();
 			Quaternion spawnRotation = Quaternion.Euler(new Vector3(0f, shotFacing, 0f));
-			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(-0.6f, (float)0, (float)-2), spawnRotation);
-			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(0.6f, (float)0, (float)-2), spawnRotation);
+			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(-0.6f, 0, -2), spawnRotation);
+			PoolManager.Pools["Player"].Spawn(shot, ship.TransformPoint(0.6f, 0, -2), spawnRotation);
 			// A separate 0.05 s cooldown for tap shots, so a tap fires at once even while the
 			// held-fire cooldown is still running.
 			singleFire = false;
@@ -800,19 +800,19 @@ public class Player : MonoBehaviour
 	
 	public virtual void CheckForAliScie()
 	{
-		if (!(sciaAliActive))
+		if (!sciaAliActive)
 		{
 			// Hysteresis: the wing trails start when the bank reaches 30–50° or 310–330°, and stop
 			// only once the bank returns within 30° of level. This keeps them from flickering at a
 			// single threshold.
-			if (!((ship.eulerAngles.z < 30)) && (ship.eulerAngles.z < 50) || (!((ship.eulerAngles.z > 330)) && !((ship.eulerAngles.z <= 310))))
+			if (ship.eulerAngles.z >= 30 && ship.eulerAngles.z < 50 || ship.eulerAngles.z <= 330 && ship.eulerAngles.z > 310)
 			{
 				ActivateWingEffect();
 			}
 		}
-		else if ((sciaAliActive))
+		else if (sciaAliActive)
 		{
-			if ((!((ship.eulerAngles.z >= 30)) && (ship.eulerAngles.z >= 0)) || (!((ship.eulerAngles.z <= 330)) && !((ship.eulerAngles.z >= 360))))
+			if (ship.eulerAngles.z < 30 && ship.eulerAngles.z >= 0 || ship.eulerAngles.z > 330 && ship.eulerAngles.z < 360)
 			{
 				DeactivateWingEffect();
 			}
@@ -822,10 +822,10 @@ public class Player : MonoBehaviour
 	public virtual void ActivateWingEffect()
 	{
 		sciaAliController1 = PoolManager.Pools["Player"].Spawn(sciaAliMov, thisTransform.TransformPoint(1.8f, 0.1f, 0.2574457f), thisTransform.rotation);
-		linktoSciaAli1 = (SciaAli)((Component)sciaAliController1).GetComponent("SciaAli");
+		linktoSciaAli1 = (SciaAli)sciaAliController1.GetComponent("SciaAli");
 		linktoSciaAli1.ActivateTrail(ship, new Vector3(1.8f, 0.1f, 0.2574457f));
 		sciaAliController2 = PoolManager.Pools["Player"].Spawn(sciaAliMov, thisTransform.TransformPoint(-1.8f, 0.1f, 0.2574457f), thisTransform.rotation);
-		linktoSciaAli2 = (SciaAli)((Component)sciaAliController2).GetComponent("SciaAli");
+		linktoSciaAli2 = (SciaAli)sciaAliController2.GetComponent("SciaAli");
 		linktoSciaAli2.ActivateTrail(ship, new Vector3(-1.8f, 0.1f, 0.2574457f));
 		sciaAliActive = true;
 	}
@@ -874,13 +874,13 @@ public class Player : MonoBehaviour
 		collider.enabled = false;
 		fadeCamera.SendMessage("FadeOutNoDisable");
 		// With credits left, the continue prompt is shown instead of going straight to game over.
-		if ((credits > 0))
+		if (credits > 0)
 		{
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			endGameJoystick.SetActive(true);
 			endGameObj.SetActive(true);
 			displacementEffect.SetActive(true);
-			creditsMesh.text = ("Credits: " + credits);
+			creditsMesh.text = "Credits: " + credits;
 		}
 		else StartCoroutine(GameEnd());
 		yield return new WaitForSeconds(0.5f);
@@ -893,11 +893,11 @@ public class Player : MonoBehaviour
 		float rate = 1;
 		while (t < 1)
 		{
-			t += ((float)Time.deltaTime * rate);
+			t += Time.deltaTime * rate;
 			// t grows each frame and is also the lerp factor, so speed falls faster and faster and
 			// reaches zero after about one second at rate 1.
 			speedVel = Mathf.Lerp(speedVel, 0, t);
-			if ((t >= 1))
+			if (t >= 1)
 			{
 				break;
 			}
@@ -910,7 +910,7 @@ public class Player : MonoBehaviour
 		endGameObj.SetActive(false);
 		gameOverObj.SetActive(true);
 		displacementEffect.SetActive(true);
-		yield return new WaitForSeconds((float)2);
+		yield return new WaitForSeconds(2);
 		// singleLevel 1 returns to the "Start" scene. Any other value goes to "ScoreScene".
 		if (singleLevel == 1) Application.LoadLevel("Start");
 		else Application.LoadLevel("ScoreScene");
@@ -936,7 +936,7 @@ public class Player : MonoBehaviour
 		rotate = false;
 		controlEnabled = true;
 		shipMesh.renderer.enabled = true;
-		if ((firstPerson))
+		if (firstPerson)
 		{
 			shipMesh.renderer.enabled = false;
 		}
@@ -954,7 +954,7 @@ public class Player : MonoBehaviour
 		destroyed = false;
 		rebornEffect.Play();
 		sciaController = PoolManager.Pools["Enemy"].Spawn(scia, ship.TransformPoint(0f, 0.119f, 0.6964722f), ship.rotation);
-		linktoSciaProiettili = (SciaAli)((Component)sciaController).GetComponent("SciaAli");
+		linktoSciaProiettili = (SciaAli)sciaController.GetComponent("SciaAli");
 		linktoSciaProiettili.ActivateTrail(ship, new Vector3(0f, 0.119f, 0.6964722f));
 	}
 	public virtual bool IsThumbInsideBounds(Vector2 touchPosition, Rect analogBounds)
@@ -1030,7 +1030,7 @@ public class Player : MonoBehaviour
 	{
 		// Casting to float avoids integer division. Without it, 1280/800 would give 1 instead of
 		// 1.6.
-		return (float)Screen.width * 1f / (float)Screen.height * 1f;
+		return (float)Screen.width / Screen.height;
 	}
 	public virtual void Calibrate()
 	{
