@@ -128,8 +128,8 @@ public class Outro : MonoBehaviour
 			
 			// Raises the saved time to the speed's continue time as a floor, e.g. 12 seconds on
 			// insane becomes 45; a larger value is kept.
-			if(timeLeft < 45){
-				timeLeft = 45;
+			if(timeLeft < continueTimer){
+				timeLeft = continueTimer;
 			}
 		}
 		else if(run == 2){
@@ -141,8 +141,8 @@ public class Outro : MonoBehaviour
 			yellowTimer = 25;
 			redTimer = 15;
 			
-			if(timeLeft < 30){
-				timeLeft = 30;
+			if(timeLeft < continueTimer){
+				timeLeft = continueTimer;
 			}
 		}
 		else if(run == 3){
@@ -154,8 +154,8 @@ public class Outro : MonoBehaviour
 			yellowTimer = 25;
 			redTimer = 15;
 			
-			if(timeLeft < 20){
-				timeLeft = 20;
+			if(timeLeft < continueTimer){
+				timeLeft = continueTimer;
 			}
 		}
 		
@@ -267,10 +267,7 @@ public class Outro : MonoBehaviour
 	
 	public float FindCameraAspect()
 	{
-		float x = 1.0f * Screen.width;
-		float y= x / 1.0f / Screen.height;
-		y *= 1.0f;
-		return y;
+		return 1.0f * Screen.width / Screen.height;
 	}
 		#endregion
 		

@@ -12,8 +12,6 @@ using UnityEngine;
 public float shotTimer;
 public ParticleSystem impact;
 public Rigidbody thisRigidbody;
-public PlayerShot(){
-	}
 
 public void Awake (){
 		// The Rigidbody is cached once, because pooled instances are reused rather than recreated.
@@ -64,8 +62,6 @@ public void DeSpawn (){
 /// </summary>
 [Serializable]
    public class ResetState : MonoBehaviour {
-public ResetState(){
-	}
 
 public void Start (){
 		PlayerPrefs.SetInt("lvlUnlocked", 0);
@@ -89,8 +85,6 @@ public int continueTimer;
 public int yellowTimer;
 public int redTimer;
 public int cont;
-public RestartScript(){
-	}
 
 public void Start (){
 		UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
@@ -127,8 +121,8 @@ public void Start (){
 				this.redTimer = 15;
 				// Carried-over time is floored at that run's continueTimer. For example, 12
 				// seconds left entering run 1 becomes 45.
-				if(this.timeLeft < 45){
-					this.timeLeft = 45;
+				if(this.timeLeft < this.continueTimer){
+					this.timeLeft = this.continueTimer;
 					}
 
 				break;
@@ -139,8 +133,8 @@ public void Start (){
 				this.continueTimer = 30;
 				this.yellowTimer = 25;
 				this.redTimer = 15;
-				if(this.timeLeft < 30){
-					this.timeLeft = 30;
+				if(this.timeLeft < this.continueTimer){
+					this.timeLeft = this.continueTimer;
 					}
 
 				break;
@@ -151,8 +145,8 @@ public void Start (){
 				this.continueTimer = 20;
 				this.yellowTimer = 25;
 				this.redTimer = 15;
-				if(this.timeLeft < 20){
-					this.timeLeft = 20;
+				if(this.timeLeft < this.continueTimer){
+					this.timeLeft = this.continueTimer;
 					}
 
 				break;
@@ -195,8 +189,6 @@ public void ReportAchievement ( string val ){
    public class Rotate : MonoBehaviour {
 public float velocity;
 public bool right;
-public Rotate(){
-	}
 
 public void Start (){
 		// right flips the direction once at start. Changing right later has no effect.
@@ -218,8 +210,6 @@ public void Update (){
    public class Rotate1 : MonoBehaviour {
 public float velocity;
 public bool right;
-public Rotate1(){
-	}
 
 public void Start (){
 		if(this.right){
@@ -244,8 +234,6 @@ public Transform target;
 public bool follow;
 public float timeOut;
 public Vector3 positionRelative;
-public SciaAli(){
-	}
 
 public void Awake (){
 		this.thisTransform = (Transform)this.GetComponent(typeof(Transform));
@@ -294,8 +282,6 @@ public Transform thisTransform;
 public Transform target;
 public bool follow;
 public float timeOut;
-public SciaProiettili(){
-	}
 
 public void Awake (){
 		this.thisTransform = (Transform)this.GetComponent(typeof(Transform));
@@ -373,12 +359,10 @@ public int viewPoint;
 public Player linkToPlayer;
 public Renderer sciaObjMat;
 public IntroText linktoIntroText;
-public ScoreController(){
-	}
 
 public IEnumerator Start (){
 		UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
-		this.linktoIntroText = (IntroText)(GameObject.Find("IntroText").GetComponent("IntroText") as IntroText);
+		this.linktoIntroText = GameObject.Find("IntroText").GetComponent("IntroText") as IntroText;
 		// A chain value of -1 means no chain. With steps of 1, hits give 0, 1, 2 and so on, so
 		// after n hits the chain is n-1.
 		this.chain = -1;
@@ -467,24 +451,24 @@ public void StartTimer (){
 		this.InvokeRepeating("Countdown", 1.0f, 1.0f );
 		}
 
-public void Score ( float sc ){
+public void Score ( float points ){
 		// Only hits after the first one in a chain (chain > 0) add to the chain bonus pool. Every
 		// hit still scores immediately at the current multiplier.
 		if(this.chain > 0){
-			this.subScore = this.subScore + sc;
+			this.subScore = this.subScore + points;
 			}
 
-		sc *= this.multiplier;
-		this.score = (int)( (float)this.score + sc );
+		points *= this.multiplier;
+		this.score = (int)( this.score + points );
 		this.lifeUp();
 		this.newScore();
 		}
 
-public void Chain ( float cx ){
+public void Chain ( float steps ){
 		// Each chain hit restarts the 3-second window. The chain ends 3 seconds after the last
 		// hit.
 		this.CancelInvoke("resetChain");
-		this.chain = this.chain + (float)cx;
+		this.chain = this.chain + steps;
 		this.Invoke("resetChain", 3);
 		// Chain feedback begins at a chain value of 2, which is the third hit.
 		if(this.chain > 1){
@@ -520,9 +504,9 @@ public IEnumerator ResetChainText (){
 		yield break;
 		}
 
-public IEnumerator newChainScore ( float tpscore ){
-		if(tpscore > 0){
-			this.chainScoreText.text = tpscore.ToString("#,#");
+public IEnumerator newChainScore ( float chainScore ){
+		if(chainScore > 0){
+			this.chainScoreText.text = chainScore.ToString("#,#");
 			yield return new WaitForSeconds( 0.75f );
 			this.chainObj.SendMessage ( "ScaleOut" );
 			yield return new WaitForSeconds( 0.25f );
@@ -543,7 +527,7 @@ public void resetChain (){
 			// The chain bonus is subScore times chain length times multiplier. For example, 500 ×
 			// 4 × 2 adds 4000.
 			float cscore = this.subScore * this.chain * this.multiplier;
-			this.score = (int)( (float)this.score + cscore );
+			this.score = (int)( this.score + cscore );
 			this.lifeUp();
 			this.StartCoroutine ("ResetChainText");
 			this.StartCoroutine ( "newChainScore", cscore );
@@ -565,15 +549,14 @@ public void ResetMultiplier (){
 		this.multiText.text = "1X";
 		}
 
-public void newLife ( float lx ){
-		this.lifeText.text = lx.ToString();
+public void newLife ( float lives ){
+		this.lifeText.text = lives.ToString();
 		}
 
 public void newTimer ( int val ){
-		float en = (float)this.timer;
 		// Bar length is timer / timerMultiplier. For example, 60 seconds at maxTimer 120 gives 3
 		// units, half of the full bar.
-		energyLine.SetPosition(1, new Vector3(en / timerMultiplier, 0.0f, 0.0f));
+		energyLine.SetPosition(1, new Vector3(this.timer / timerMultiplier, 0.0f, 0.0f));
 		// The red check comes first, so red wins whenever redTimer is at or below yellowTimer.
 		if(this.timer <= this.redTimer) {
 			this.energyLine.SetColors( this.energyColorRed, this.energyColorRed );
@@ -627,8 +610,8 @@ public void lifeUp (){
 				if(this.score >= this.lifeUpTier[i]){
 					if(this.lifeTier == i){
 						++this.lifeTier;
-						this.linkToPlayer.lifeNumber = (int)this.linkToPlayer.lifeNumber + 1;
-						this.newLife( (float)this.linkToPlayer.lifeNumber );
+						this.linkToPlayer.lifeNumber = this.linkToPlayer.lifeNumber + 1;
+						this.newLife( this.linkToPlayer.lifeNumber );
 						}
 
 					}
@@ -642,9 +625,9 @@ public void lifeUp (){
 public void TimeUp ( float val ){
 		// Time gains apply only when isTimer is exactly 1, and they are capped at maxTimer.
 		if(this.isTimer == 1){
-			this.timer = (int)( (float)this.timer + val );
+			this.timer = (int)( this.timer + val );
 			if(this.timer > this.maxTimer){
-				this.timer = (int)this.maxTimer;
+				this.timer = this.maxTimer;
 				}
 
 			this.newTimer( 1 );
@@ -660,7 +643,7 @@ public void CubeUp (){
 		// Going from 1X to 3X takes 10 and then 30 more cubes. If the multiplier is already at or
 		// above a step, the count keeps growing past it.
 		if(this.cubeCount == 10){
-			if(!(this.multiplier >= 2)){
+			if(this.multiplier < 2){
 				this.multiplier = 2;
 				this.newMultiplier();
 				this.multiUp();
@@ -670,7 +653,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 30){
-			if(!(this.multiplier >= 3)){
+			if(this.multiplier < 3){
 				this.multiplier = 3;
 				this.newMultiplier();
 				this.multiUp();
@@ -680,7 +663,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 40){
-			if(!(this.multiplier >= 4)){
+			if(this.multiplier < 4){
 				this.multiplier = 4;
 				this.newMultiplier();
 				this.multiUp();
@@ -690,7 +673,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 50){
-			if(!(this.multiplier >= 5)){
+			if(this.multiplier < 5){
 				this.multiplier = 5;
 				this.newMultiplier();
 				this.multiUp();
@@ -700,7 +683,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 60){
-			if(!(this.multiplier >= 6)){
+			if(this.multiplier < 6){
 				this.multiplier = 6;
 				this.newMultiplier();
 				this.multiUp();
@@ -710,7 +693,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 70){
-			if(!(this.multiplier >= 7)){
+			if(this.multiplier < 7){
 				this.multiplier = 7;
 				this.newMultiplier();
 				this.multiUp();
@@ -720,7 +703,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 80){
-			if(!(this.multiplier >= 8)){
+			if(this.multiplier < 8){
 				this.multiplier = 8;
 				this.newMultiplier();
 				this.multiUp();
@@ -730,7 +713,7 @@ public void CubeUp (){
 			}
 
 		if(this.cubeCount == 90){
-			if(!(this.multiplier >= 9)){
+			if(this.multiplier < 9){
 				this.multiplier = 9;
 				this.newMultiplier();
 				this.multiUp();
@@ -755,7 +738,7 @@ public IEnumerator chainUp (){
 		}
 
 public IEnumerator introText (){
-		this.centerText.text = (string)this.linktoIntroText.introText;
+		this.centerText.text = this.linktoIntroText.introText;
 		this.centerObj.SendMessage ( "Scale" );
 		yield return new WaitForSeconds( 2 );
 		this.centerObj.SendMessage ( "ScaleOut" );
@@ -878,19 +861,19 @@ public void loadNewLevel ( string lvl ){
 			// Finishing a level adds timerStepsUp seconds, capped at maxTimer.
 			this.timer += this.timerStepsUp;
 			if(this.timer > this.maxTimer){
-				this.timer = (int)this.maxTimer;
+				this.timer = this.maxTimer;
 				}
 
-			this.newTimer( (int)0 );
+			this.newTimer( 0 );
 			}
 
 		if(this.linkToPlayer.firstPerson){
-			PlayerPrefs.SetInt("viewPoint", (int)1);
+			PlayerPrefs.SetInt("viewPoint", 1);
 			}
 
 		else {
 			if(!this.linkToPlayer.firstPerson){
-				PlayerPrefs.SetInt("viewPoint", (int)0);
+				PlayerPrefs.SetInt("viewPoint", 0);
 				}
 
 			}
