@@ -197,8 +197,4 @@ public class ButtonScript : MonoBehaviour {
 		yield return new WaitForSeconds(0.2f);
 		renderer.enabled = false;
 	}
-
-	public void Main () {
-		thisTransform = transform;
-	}
 }

@@ -37,8 +37,8 @@ public class GetNotification : MonoBehaviour
 		
 		// The path takes the first content text of the first game_notification inside the first
 		// notifications element.
-		string myString = node.GetValue("notifications>0>game_notification>0>content>0>_text");
-		Debug.Log(myString);
+		string content = node.GetValue("notifications>0>game_notification>0>content>0>_text");
+		Debug.Log(content);
     }
 
 }

@@ -385,11 +385,7 @@ public class IntroStory : MonoBehaviour
 	{
 		// The 1.0f factor makes the division floating point; two ints would divide to a whole
 		// number, e.g. 960/640 giving 1 instead of 1.5.
-		float x = 1.0f * Screen.width;
-		float y= x / 1.0f / Screen.height;
-		y *= 1.0f;
-		
-		return y;
+		return 1.0f * Screen.width / Screen.height;
 	}
 	#endregion
 }

@@ -51,9 +51,6 @@ public class MoveGUI : MonoBehaviour
 	public float FindCameraAspect()
 	{
 		// The 1.0f factor forces float division, so 1.5 is not truncated to 1.
-		float x = 1.0f * Screen.width;
-		float y= x / 1.0f / Screen.height;
-		y *= 1.0f;
-		return y;
+		return 1.0f * Screen.width / Screen.height;
 	}
 }

@@ -39,17 +39,15 @@ public class ShipAnimationStart : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator Move(UnityEngine.Vector3 start, UnityEngine.Vector3 endPos, System.Single time)
     {
-        System.Single t = default(System.Single);
-        System.Single rate = default(System.Single);
-        t = 0f;
-        rate = 1.0F / time;
+        System.Single t = 0f;
+        System.Single rate = 1.0F / time;
         while (t < 1.0F)
         {
             t += UnityEngine.Time.deltaTime * rate;
             this.transform.position = UnityEngine.Vector3.Lerp(start, endPos, t);
             // When t reaches 1, Lerp clamps it, so the ship stops exactly on endPos and the loop
             // ends without waiting another frame.
-            if (!(t >= 1.0F))
+            if (t < 1.0F)
                 yield return null;
         }
     }

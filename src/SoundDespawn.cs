@@ -4,9 +4,6 @@ using System;
 public class SoundDespawn : UnityEngine.MonoBehaviour
 {
     public System.String poolName;
-    public SoundDespawn()
-    {
-    }
 
     public virtual void Start()
     {

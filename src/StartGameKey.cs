@@ -4,9 +4,6 @@ using System;
 public class StartGameKey : UnityEngine.MonoBehaviour
 {
     public System.String levelToLoad;
-    public StartGameKey()
-    {
-    }
 
     public virtual void Start()
     {

@@ -57,6 +57,4 @@ public class StaticShield : MonoBehaviour
 		trans.localScale = new Vector3(0.5f,0.5f,0.5f);			
 		PoolManager.Pools["Enemy"].Despawn(this.transform);			
 	}
-	
-	public void Main (){}
 }

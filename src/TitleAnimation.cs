@@ -48,7 +48,4 @@ public class TitleAnimation : MonoBehaviour
       }
     }
 
-	
-	public void Main (){}
-	
 }

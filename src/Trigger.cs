@@ -29,7 +29,4 @@ public class Trigger : MonoBehaviour {
 			}
 		}
 	}
-	
-	public void Main (){}
-	
 }

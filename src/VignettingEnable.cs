@@ -5,7 +5,4 @@ public class VignettingEnable : MonoBehaviour {
 	public virtual void  Start (){
 		((Vignetting)(this.gameObject.GetComponent(typeof(Vignetting)))).enabled = true;
 	}
-	
-	public void Main (){}
-	
 }

@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class WingEmitter : MonoBehaviour
 {
-	public WingEmitter ()
-	{
-	}
-
 	public void Start ()
 	{
 	}
@@ -24,9 +20,5 @@ public class WingEmitter : MonoBehaviour
 	{
 		Debug.Log ("Wing Collision off");
 		this.particleSystem.Stop ();
-	}
-	
-	public void Main ()
-	{
 	}
 }

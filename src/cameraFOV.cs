@@ -50,7 +50,7 @@ public class cameraFOV : MonoBehaviour {
 	}
 
 //-----------------------------------------------------------------------------
-//Return tullous with the Screen ratio; for 16:9 it#s 1.77777778 
+//Returns the Screen ratio; for 16:9 it's 1.77777778 
 //-----------------------------------------------------------------------------
 	public float FindCameraAspect () {
 		// Converting to float prevents integer division, which would turn 1920/1080 into 1.
