@@ -325,8 +325,8 @@ public class StartScript : MonoBehaviour
 		axisButton = PlayerPrefs.GetInt("yAxis");
 		AudioEffects = PlayerPrefs.GetInt("AudioEffects");
 		Bloom = PlayerPrefs.GetInt("Bloom");
-		totalCubesNumber = (long)PlayerPrefs.GetInt("totalCubes");
-		highestScoreNumber = (long)PlayerPrefs.GetInt("highestScore");
+		totalCubesNumber = PlayerPrefs.GetInt("totalCubes");
+		highestScoreNumber = PlayerPrefs.GetInt("highestScore");
 		progress = PlayerPrefs.GetInt("Progress");
 		mobileControl = PlayerPrefs.GetInt("MobileControl");
 		lvlUnlocked = PlayerPrefs.GetInt("lvlUnlocked");
@@ -376,7 +376,7 @@ public class StartScript : MonoBehaviour
 		{
 			if (!Social.localUser.authenticated)
 			{
-				Social.localUser.Authenticate(new Action<bool>(ProcessAuthentication));
+				Social.localUser.Authenticate(ProcessAuthentication);
 			}
 			// A player already signed in reports at once; otherwise ProcessAuthentication calls
 			// SaveCubes on success.
@@ -510,7 +510,7 @@ public class StartScript : MonoBehaviour
 
 	public virtual void AuthGameCenter(int val)
 	{
-		Social.localUser.Authenticate(new Action<bool>(ProcessAuthentication));
+		Social.localUser.Authenticate(ProcessAuthentication);
 	}
 
 	public virtual void ProcessAuthentication(bool success)
@@ -605,12 +605,12 @@ public class StartScript : MonoBehaviour
 		{
 			if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				if (GUI.Button(new Rect((float)(Screen.width - 230), (float)(Screen.height - 100), 222f, 112f), button2Texture))
+				if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 100, 222f, 112f), button2Texture))
 				{
 					Application.OpenURL(button2Link);
 				}
 			}
-			else if (GUI.Button(new Rect((float)(Screen.width - 230), (float)(Screen.height - 178), 222f, 112f), button2Texture))
+			else if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 178, 222f, 112f), button2Texture))
 			{
 				Application.OpenURL(button2Link);
 			}
@@ -618,24 +618,24 @@ public class StartScript : MonoBehaviour
 			{
 				if (Application.platform == RuntimePlatform.OSXPlayer && !noGC)
 				{
-					if (GUI.Button(new Rect((float)(Screen.width - 230), (float)(Screen.height - 56), 48f, 48f), gcTexture))
+					if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 56, 48f, 48f), gcTexture))
 					{
 						Social.ShowLeaderboardUI();
 					}
 				}
-				else if (GUI.Button(new Rect((float)(Screen.width - 230), (float)(Screen.height - 56), 48f, 48f), scTexture))
+				else if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 56, 48f, 48f), scTexture))
 				{
 					Application.OpenURL("http://scoreoid.net");
 				}
-				if (GUI.Button(new Rect((float)(Screen.width - 172), (float)(Screen.height - 56), 48f, 48f), lanleliaTexture))
+				if (GUI.Button(new Rect(Screen.width - 172, Screen.height - 56, 48f, 48f), lanleliaTexture))
 				{
 					Application.OpenURL("http://www.video.example/user/studiochannel");
 				}
-				if (GUI.Button(new Rect((float)(Screen.width - 114), (float)(Screen.height - 56), 48f, 48f), fbTexture))
+				if (GUI.Button(new Rect(Screen.width - 114, Screen.height - 56, 48f, 48f), fbTexture))
 				{
 					Application.OpenURL("https://www.social.example/studiogames");
 				}
-				if (GUI.Button(new Rect((float)(Screen.width - 56), (float)(Screen.height - 56), 48f, 48f), twitterTexture))
+				if (GUI.Button(new Rect(Screen.width - 56, Screen.height - 56, 48f, 48f), twitterTexture))
 				{
 					Application.OpenURL("https://www.microblog.example/studiogames");
 				}
@@ -647,14 +647,14 @@ public class StartScript : MonoBehaviour
 				// false, and mainGUImenu picks between the Start button and the full menu.
 				if (!selectRun && !selectLevel && !selectSpeedSingle && !options && !leaderboard && !credits && !mainGUImenu)
 				{
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height - 100), 200f, 50f), "Start"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 100, 200f, 50f), "Start"))
 					{
 						mainGUImenu = true;
 					}
 				}
 				else if (!selectRun && !selectLevel && !selectSpeedSingle && !options && !leaderboard && !credits && mainGUImenu)
 				{
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 - 100), 200f, 40f), "Play"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 100, 200f, 40f), "Play"))
 					{
 						isTimerString = "0";
 						// Restarting Rotation resets its 60-second idle timer, which loads a
@@ -664,70 +664,70 @@ public class StartScript : MonoBehaviour
 						StartCoroutine("Rotation");
 						selectRun = true;
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 - 40), 200f, 40f), "Single Level"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 40, 200f, 40f), "Single Level"))
 					{
 						isTimerString = "1";
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
 						selectLevel = true;
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 + 20), 200f, 40f), "GameCenter"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 20, 200f, 40f), "GameCenter"))
 					{
 						Social.ShowLeaderboardUI();
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 + 80), 200f, 40f), "Options"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 80, 200f, 40f), "Options"))
 					{
 						StopCoroutine("Rotation");
 						ship.active = false;
 						futuLogo.active = false;
 						options = true;
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 - 100), 200f, 40f), "Credits"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 100, 200f, 40f), "Credits"))
 					{
 						credits = true;
 						StartCoroutine(ShowCredits(0));
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 - 40), 200f, 40f), "Space Jukeboxe"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 40, 200f, 40f), "Space Jukeboxe"))
 					{
 						Application.Quit();
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 + 20), 200f, 40f), "Visual groove"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 20, 200f, 40f), "Visual groove"))
 					{
 						Application.Quit();
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 + 80), 200f, 40f), "Support"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 80, 200f, 40f), "Support"))
 					{
 						Application.Quit();
 					}
 				}
 				if (selectRun)
 				{
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 100), 200f, 50f), "Normal"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200f, 50f), "Normal"))
 					{
 						StartCoroutine(GameStart(0));
 					}
 					if (selectRun || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 40), 200f, 50f), "Insane"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 40, 200f, 50f), "Insane"))
 						{
 							StartCoroutine(GameStart(1));
 						}
 					}
 					if (selectRun || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 + 20), 200f, 50f), "SoundSpeed"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 20, 200f, 50f), "SoundSpeed"))
 						{
 							StartCoroutine(GameStart(2));
 						}
 					}
 					if (selectRun || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 + 80), 200f, 50f), "Futuridium"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 80, 200f, 50f), "Futuridium"))
 						{
 							StartCoroutine(GameStart(3));
 						}
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height - 70), 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -740,7 +740,7 @@ public class StartScript : MonoBehaviour
 				{
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 - 200), 200f, 50f), "Level 1"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 200, 200f, 50f), "Level 1"))
 						{
 							LevelSelect(0);
 							selectSpeedSingle = true;
@@ -749,7 +749,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 - 140), 200f, 50f), "Level 2"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 140, 200f, 50f), "Level 2"))
 						{
 							LevelSelect(1);
 							selectSpeedSingle = true;
@@ -758,7 +758,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 - 80), 200f, 50f), "Level 3"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 80, 200f, 50f), "Level 3"))
 						{
 							LevelSelect(2);
 							selectSpeedSingle = true;
@@ -767,7 +767,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 - 20), 200f, 50f), "Level 4"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 20, 200f, 50f), "Level 4"))
 						{
 							LevelSelect(3);
 							selectSpeedSingle = true;
@@ -776,7 +776,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 + 40), 200f, 50f), "Level 5"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 40, 200f, 50f), "Level 5"))
 						{
 							LevelSelect(4);
 							selectSpeedSingle = true;
@@ -785,7 +785,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 + 100), 200f, 50f), "Level 6"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 100, 200f, 50f), "Level 6"))
 						{
 							LevelSelect(5);
 							selectSpeedSingle = true;
@@ -794,7 +794,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 250), (float)(Screen.height / 2 + 160), 200f, 50f), "Level 7"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 160, 200f, 50f), "Level 7"))
 						{
 							LevelSelect(6);
 							selectSpeedSingle = true;
@@ -803,7 +803,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 - 200), 200f, 50f), "Level 8"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 200, 200f, 50f), "Level 8"))
 						{
 							LevelSelect(7);
 							selectSpeedSingle = true;
@@ -812,7 +812,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 - 140), 200f, 50f), "Level 9"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 140, 200f, 50f), "Level 9"))
 						{
 							LevelSelect(8);
 							selectSpeedSingle = true;
@@ -821,7 +821,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 - 80), 200f, 50f), "Level 10"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 80, 200f, 50f), "Level 10"))
 						{
 							LevelSelect(9);
 							selectSpeedSingle = true;
@@ -830,7 +830,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 - 20), 200f, 50f), "Level 11"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 20, 200f, 50f), "Level 11"))
 						{
 							LevelSelect(10);
 							selectSpeedSingle = true;
@@ -839,7 +839,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 + 40), 200f, 50f), "Level 12"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 40, 200f, 50f), "Level 12"))
 						{
 							LevelSelect(11);
 							selectSpeedSingle = true;
@@ -848,14 +848,14 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), (float)(Screen.height / 2 + 100), 200f, 50f), "Level 13"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 100, 200f, 50f), "Level 13"))
 						{
 							LevelSelect(12);
 							selectSpeedSingle = true;
 							selectLevel = false;
 						}
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height - 70), 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -866,32 +866,32 @@ public class StartScript : MonoBehaviour
 				}
 				if (selectSpeedSingle)
 				{
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 100), 200f, 50f), "Normal"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200f, 50f), "Normal"))
 					{
 						SpeedSelectSingleLevel(0);
 					}
 					if (selectSpeedSingle || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 40), 200f, 50f), "Insane"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 40, 200f, 50f), "Insane"))
 						{
 							SpeedSelectSingleLevel(1);
 						}
 					}
 					if (selectSpeedSingle || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 + 20), 200f, 50f), "SoundSpeed"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 20, 200f, 50f), "SoundSpeed"))
 						{
 							SpeedSelectSingleLevel(2);
 						}
 					}
 					if (selectSpeedSingle || debug)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 + 80), 200f, 50f), "Futuridium"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 80, 200f, 50f), "Futuridium"))
 						{
 							SpeedSelectSingleLevel(3);
 						}
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height - 70), 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -901,27 +901,27 @@ public class StartScript : MonoBehaviour
 						selectSpeedSingle = false;
 					}
 				}
-				if (credits && GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height - 70), 200f, 50f), "Back"))
+				if (credits && GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
 				{
 					HideCredits(0);
 					credits = false;
 				}
 				if (options)
 				{
-					GUI.Label(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 280), 600f, 30f), "AntiAliasing");
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 280, 600f, 30f), "AntiAliasing");
 					// Each toolbar returns the selected index into its string array. A stored
 					// value outside that array's range selects no button.
-					AAButtons = GUI.Toolbar(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 250), 600f, 50f), AAButtons, AAStrings);
-					GUI.Label(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 190), 600f, 50f), "Shadow distance");
-					shadowButton = GUI.Toolbar(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 160), 600f, 50f), shadowButton, shadowStrings);
-					GUI.Label(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 100), 600f, 50f), "Special effects");
-					cshiftButton = GUI.Toolbar(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 70), 600f, 50f), cshiftButton, cshiftStrings);
-					motionButton = GUI.Toolbar(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 - 10), 600f, 50f), motionButton, motionStrings);
-					GUI.Label(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 + 50), 600f, 30f), "Music");
-					musicButton = GUI.Toolbar(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 + 80), 600f, 50f), musicButton, musicStrings);
-					GUI.Label(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 + 140), 600f, 30f), "Control axis");
-					axisButton = GUI.Toolbar(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 + 170), 600f, 50f), axisButton, axisStrings);
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 + 230), 200f, 50f), "Back"))
+					AAButtons = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 250, 600f, 50f), AAButtons, AAStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 190, 600f, 50f), "Shadow distance");
+					shadowButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 160, 600f, 50f), shadowButton, shadowStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 100, 600f, 50f), "Special effects");
+					cshiftButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 70, 600f, 50f), cshiftButton, cshiftStrings);
+					motionButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 10, 600f, 50f), motionButton, motionStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 50, 600f, 30f), "Music");
+					musicButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 80, 600f, 50f), musicButton, musicStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 140, 600f, 30f), "Control axis");
+					axisButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 170, 600f, 50f), axisButton, axisStrings);
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 230, 200f, 50f), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -957,7 +957,7 @@ public class StartScript : MonoBehaviour
 				if (leaderboard)
 				{
 					leader.active = true;
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 + 230), 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 230, 200f, 50f), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -967,7 +967,7 @@ public class StartScript : MonoBehaviour
 						leaderboard = false;
 						linkToHighScoreTable.EraseAll();
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2 - 300), (float)(Screen.height / 2 + 230), 200f, 50f), "Player Scores"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 230, 200f, 50f), "Player Scores"))
 					{
 						StartCoroutine(linkToHighScoreTable.GetPlayerScores(playerName));
 					}
@@ -1320,7 +1320,7 @@ public class StartScript : MonoBehaviour
 		ship.SetActive(true);
 		// Resets the credit roll to its start position so the next ShowCredits scrolls from the
 		// top.
-		creditRoll.transform.position = new Vector3((float)0, (float)6, -4f);
+		creditRoll.transform.position = new Vector3(0, 6, -4f);
 	}
 
 	public virtual void SoundtrackOn(int val)
@@ -1441,14 +1441,10 @@ public class StartScript : MonoBehaviour
 
 	public virtual void AddScoreLocal(string name, int score)
 	{
-		int currentScore;
-		currentScore = default(int);
-		string currentName = null;
+		int currentScore = score;
+		string currentName = name;
 		int oldScore;
-		oldScore = default(int);
-		string oldName = null;
-		currentScore = score;
-		currentName = name;
+		string oldName;
 		// Keeps a fixed 20-slot table sorted high to low under keys "<slot>HScore" and
 		// "<slot>HScoreName". A new score is carried down the slots: at the first slot holding a
 		// smaller score it takes that place, and the displaced entry is carried on to the next
