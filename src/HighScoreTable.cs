@@ -37,11 +37,11 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void GetLastWeekScores(string lvl)
     {
-        if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.Week, UnityEngine.SocialPlatforms.UserScope.Global, "hiscore");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.Week, UnityEngine.SocialPlatforms.UserScope.Global, "hiscoreiOS");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.NotOnline(0);
         else
             this.StartCoroutine(this.GetLastWeekScoresScoreoid(lvl));
@@ -52,11 +52,11 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void GetAllScores(string lvl)
     {
-        if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.AllTime, UnityEngine.SocialPlatforms.UserScope.Global, "hiscore");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.AllTime, UnityEngine.SocialPlatforms.UserScope.Global, "hiscoreiOS");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.NotOnline(0);
         else
             this.StartCoroutine(this.GetAllScoresScoreoid(lvl));
@@ -67,11 +67,11 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void GetTodayScores(string lvl)
     {
-        if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.Today, UnityEngine.SocialPlatforms.UserScope.Global, "hiscore");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.Today, UnityEngine.SocialPlatforms.UserScope.Global, "hiscoreiOS");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.NotOnline(0);
         else
             this.StartCoroutine(this.GetTodayScoresScoreoid(lvl));
@@ -83,11 +83,11 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void GetFriendScores(string lvl)
     {
-        if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.AllTime, UnityEngine.SocialPlatforms.UserScope.FriendsOnly, "hiscore");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.GetScoresGameCenter(UnityEngine.SocialPlatforms.TimeScope.AllTime, UnityEngine.SocialPlatforms.UserScope.FriendsOnly, "hiscoreiOS");
-        else if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC) | (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC))
+        else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer && !UnityEngine.Social.localUser.authenticated && !this.noGC)
             this.NotOnline(0);
         else
             this.StartCoroutine(this.GetLastWeekScoresScoreoid(lvl));
