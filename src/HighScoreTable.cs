@@ -301,8 +301,8 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         System.String textScores = default(System.String);
         System.Int32 i = 0;
         // The second pass reads scores by position, player>i, from the root node instead of from
-        // the loop's player node. Because of this it needs the same order as the name pass so each score stays on the
-        // line of its name.
+        // the loop's player node. Because of this it needs the same order as the name pass so
+        // each score stays on the line of its name.
         foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
             // The "#,#" format prints 0 as an empty string, so the first line of this log is

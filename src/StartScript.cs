@@ -372,7 +372,7 @@ public class StartScript : MonoBehaviour
 		// The wait gives the title screen time to appear before platform sign-in is attempted.
 		yield return new WaitForSeconds(1f);
 		// Sign-in runs on OSX and iPhone when noGC is false, as SaveCubes requires.
-		if ((Application.platform == RuntimePlatform.OSXPlayer && !noGC) || (Application.platform == RuntimePlatform.IPhonePlayer && !noGC))
+		if ((Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.IPhonePlayer) && !noGC)
 		{
 			if (!Social.localUser.authenticated)
 			{
