@@ -102,17 +102,16 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
     {
         this.columnOneText.text = String.Empty;
         this.columnTwoText.text = String.Empty;
-        System.String Names = default(System.String);
-        System.String Points = default(System.String);
-        System.Int32 score = default(System.Int32);
+        System.String names = null;
+        System.String points = null;
         for (int i = 0; i < 20; i++)
         {
-            score = UnityEngine.PlayerPrefs.GetInt(i + "HScore");
-            Points = (Points + (score.ToString("#,#") + "\n"));
-            Names = (Names + (UnityEngine.PlayerPrefs.GetString(i + "HScoreName") + "\n"));
+            System.Int32 score = UnityEngine.PlayerPrefs.GetInt(i + "HScore");
+            points = points + score.ToString("#,#") + "\n";
+            names = names + UnityEngine.PlayerPrefs.GetString(i + "HScoreName") + "\n";
         }
-        this.columnOneText.text = Names;
-        this.columnTwoText.text = Points;
+        this.columnOneText.text = names;
+        this.columnTwoText.text = points;
     }
 
     /// <summary>
@@ -164,7 +163,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
                 scores = String.Empty;
                 foreach (UnityEngine.SocialPlatforms.IScore score in leaderboard.scores)
                 {
-                    scores = (scores + (score.formattedValue + "\n"));
+                    scores = scores + score.formattedValue + "\n";
                     this.usersIDS.Push(score.userID);
                 }
                 this.columnTwoText.text = scores;
@@ -173,7 +172,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
                 System.String[] users = new System.String[total];
                 for (int i = 0; i < this.usersIDS.length; i++)
                 {
-                    users[i] = ((System.String)this.usersIDS[i]);
+                    users[i] = (System.String)this.usersIDS[i];
                 }
                 // LoadUsers hands back the profiles in its own callback, and only then is the name
                 // column written. The code does not match each profile to a score row; it relies
@@ -183,7 +182,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
                     this.columnOneText.text = "Names loaded";
                     names = String.Empty;
                     foreach (UnityEngine.SocialPlatforms.IUserProfile entry in profiles)
-                        names = (names + (entry.userName + "\n"));
+                        names = names + entry.userName + "\n";
                     this.columnOneText.text = "Names loaded";
                     this.columnOneText.text = names;
                 });
@@ -227,14 +226,14 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             total = leaderboard.scores.Length;
             foreach (UnityEngine.SocialPlatforms.IScore score in leaderboard.scores)
             {
-                scores = (scores + (score.formattedValue + "\n"));
+                scores = scores + score.formattedValue + "\n";
                 this.usersIDS.Push(score.userID);
             }
             this.columnTwoText.text = scores;
             System.String[] users = new System.String[total];
             for (int i = 0; i < this.usersIDS.length; i++)
             {
-                users[i] = ((System.String)this.usersIDS[i]);
+                users[i] = (System.String)this.usersIDS[i];
             }
             // The first id shows until the names arrive; an empty leaderboard has none.
             if (total > 0)
@@ -243,7 +242,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
             {
                 this.columnOneText.text = "Names loaded";
                 foreach (UnityEngine.SocialPlatforms.IUserProfile entry in profiles)
-                    names = (names + (entry.userName + "\n"));
+                    names = names + entry.userName + "\n";
                 this.columnOneText.text = "Names loaded";
                 this.columnOneText.text = names;
             });
@@ -265,7 +264,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
         System.Int32 numberLevel;
         System.Int32.TryParse(lvl, out numberLevel);
-        System.DateTime oldDate = System.DateTime.Now.AddDays((-7));
+        System.DateTime oldDate = System.DateTime.Now.AddDays(-7);
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
         form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
         form.AddField("response", "xml");
@@ -290,15 +289,15 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         }
         XMLParser parser = new XMLParser();
         XMLNode node = parser.Parse(www.text);
-        System.String textNames = default(System.String);
+        System.String textNames = null;
         // Names are taken from the username attribute of each player node in the first scores
         // element.
         foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            textNames = (textNames + (player.GetValue("@username") + "\n"));
+            textNames = textNames + player.GetValue("@username") + "\n";
         }
         this.columnOneText.text = textNames;
-        System.String textScores = default(System.String);
+        System.String textScores = null;
         System.Int32 i = 0;
         // The second pass reads scores by position, player>i, from the root node instead of from
         // the loop's player node. Because of this it needs the same order as the name pass so
@@ -329,7 +328,7 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         UnityEngine.WWWForm form = new UnityEngine.WWWForm();
         System.Int32 numberLevel;
         System.Int32.TryParse(lvl, out numberLevel);
-        System.DateTime oldDate = System.DateTime.Now.AddDays((-1));
+        System.DateTime oldDate = System.DateTime.Now.AddDays(-1);
         form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
         form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
         form.AddField("response", "xml");
@@ -352,13 +351,13 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         }
         XMLParser parser = new XMLParser();
         XMLNode node = parser.Parse(www.text);
-        System.String textNames = default(System.String);
+        System.String textNames = null;
         foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            textNames = (textNames + (player.GetValue("@username") + "\n"));
+            textNames = textNames + player.GetValue("@username") + "\n";
         }
         this.columnOneText.text = textNames;
-        System.String textScores = default(System.String);
+        System.String textScores = null;
         System.Int32 i = 0;
         foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
@@ -405,13 +404,13 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         }
         XMLParser parser = new XMLParser();
         XMLNode node = parser.Parse(www.text);
-        System.String textNames = default(System.String);
+        System.String textNames = null;
         foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
-            textNames = (textNames + (player.GetValue("@username") + "\n"));
+            textNames = textNames + player.GetValue("@username") + "\n";
         }
         this.columnOneText.text = textNames;
-        System.String textScores = default(System.String);
+        System.String textScores = null;
         System.Int32 i = 0;
         foreach (XMLNode player in node.GetNodeList("scores>0>player"))
         {
@@ -450,12 +449,12 @@ public class HighScoreTable : UnityEngine.MonoBehaviour
         }
         XMLParser parser = new XMLParser();
         XMLNode node = parser.Parse(www.text);
-        System.String textScores = default(System.String);
+        System.String textScores = null;
         // Here the score nodes are read straight from scores>0>score. There are no player nodes as
         // in the best-scores reply.
         foreach (XMLNode score in node.GetNodeList("scores>0>score"))
         {
-            textScores = (textScores + (score.GetValue("@score") + "\n"));
+            textScores = textScores + score.GetValue("@score") + "\n";
         }
         this.columnOneText.text = pname;
         this.columnTwoText.text = textScores;
