@@ -268,7 +268,7 @@ public class Player : MonoBehaviour
 		// Touch positions are in pixels with the origin at the bottom-left. The left half of the
 		// screen is the steering stick and the right half is the swipe area. The fire, U-turn and
 		// pause rectangles overlap the right half and are tested before it in Update.
-		leftStickBounds = new Rect(0, 0, (Screen.width / 2), Screen.height);
+		leftStickBounds = new Rect(0, 0, Screen.width / 2, Screen.height);
 		rightStickBounds = new Rect(Screen.width / 2, 0, Screen.width, Screen.height);
 		// A 100 × 50 pixel pause button in the top-right corner, because y = Screen.height - 50 is
 		// measured from the bottom.
@@ -329,7 +329,7 @@ public class Player : MonoBehaviour
 			if (linktoScoreController.isTimer != 0)
 			{
 				// In timer mode a death costs half the remaining time instead of ending the run.
-				linktoScoreController.timer = (linktoScoreController.timer / 2);
+				linktoScoreController.timer = linktoScoreController.timer / 2;
 				linktoScoreController.newTimer(1);
 			}
 			else
@@ -457,7 +457,7 @@ public class Player : MonoBehaviour
 				{
 					if (leftStickDown && leftStickTouchId == theTouch.fingerId)
 					{
-						lDiff = (theTouch.position - leftStickCenter);
+						lDiff = theTouch.position - leftStickCenter;
 						// lDiff is in pixels, so any drag longer than 1 px becomes a unit vector.
 						// The stick therefore gives direction only, with no gradual deflection.
 						// For example, a drag of (30, 40) becomes (0.6, 0.8).
@@ -472,7 +472,7 @@ public class Player : MonoBehaviour
 					}
 					if (rightStickDown && rightStickTouchId == theTouch.fingerId)
 					{
-						touchTimeRight = (Time.time - startTimeRight);
+						touchTimeRight = Time.time - startTimeRight;
 					}
 				}
 				else if (theTouch.phase == TouchPhase.Ended || theTouch.phase == TouchPhase.Canceled)
@@ -498,7 +498,7 @@ public class Player : MonoBehaviour
 						rDiff = new Vector2(0,0);
 						rightStickDown = false;
 						rightStickTouchId = -1;
-						touchTimeRight = (Time.time - startTimeRight);
+						touchTimeRight = Time.time - startTimeRight;
 						swipeX = Mathf.Abs(theTouch.position.x - rightStickCenter.x);
 						swipeY = Mathf.Abs(theTouch.position.y - rightStickCenter.y);
 						// A horizontal swipe is checked first and wins over a vertical one. It
@@ -573,16 +573,12 @@ public class Player : MonoBehaviour
 			{
 				if (!destroyed)
 				{
-					float z;
-					float x;
-					float camZ;
-					float camX;
 					// Each frame the ship banks up to 50° and pitches up to 15° toward the input,
 					// closing a deltaTime × 3 share of the gap.
-					z = Mathf.LerpAngle(ship.eulerAngles.z, direction.x * 50, Time.deltaTime * 3);
-					x = Mathf.LerpAngle(ship.eulerAngles.x, direction.y * 15, Time.deltaTime * 3);
-					camZ = Mathf.LerpAngle(gameCamera.eulerAngles.z, direction.x * 30, Time.deltaTime * 5);
-					camX = Mathf.LerpAngle(gameCamera.eulerAngles.x, direction.y * -5, Time.deltaTime * 5);
+					float z = Mathf.LerpAngle(ship.eulerAngles.z, direction.x * 50, Time.deltaTime * 3);
+					float x = Mathf.LerpAngle(ship.eulerAngles.x, direction.y * 15, Time.deltaTime * 3);
+					float camZ = Mathf.LerpAngle(gameCamera.eulerAngles.z, direction.x * 30, Time.deltaTime * 5);
+					float camX = Mathf.LerpAngle(gameCamera.eulerAngles.x, direction.y * -5, Time.deltaTime * 5);
 					if (firstPerson)
 					{
 						cameraPos = 0;
