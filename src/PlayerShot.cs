@@ -45,7 +45,6 @@ public void OnCollisionEnter (){
 public IEnumerator KillMe (){
 		yield return new WaitForSeconds( this.shotTimer );
 		this.Explode();
-		yield break;
 		}
 
 public void Explode (){
@@ -193,7 +192,7 @@ public bool right;
 public void Start (){
 		// right flips the direction once at start. Changing right later has no effect.
 		if(this.right){
-			this.velocity = -(this.velocity);
+			this.velocity = -this.velocity;
 			}
 
 		}
@@ -213,7 +212,7 @@ public bool right;
 
 public void Start (){
 		if(this.right){
-			this.velocity = -(this.velocity);
+			this.velocity = -this.velocity;
 			}
 
 		}
@@ -269,7 +268,6 @@ public IEnumerator CancelTrail (){
 		this.positionRelative = new Vector3(0.0f,0.0f,0.0f);
 		yield return new WaitForSeconds( this.timeOut );
 		PoolManager.Pools["Player"].Despawn ( this.transform );
-		yield break;
 		}
 
 }
@@ -307,7 +305,6 @@ public IEnumerator CancelTrail (){
 		this.target = null;
 		yield return new WaitForSeconds( this.timeOut );
 		PoolManager.Pools["Enemy"].Despawn ( this.transform );
-		yield break;
 		}
 
 }
@@ -425,7 +422,6 @@ public IEnumerator Start (){
 		// The intro text waits half a second after setup.
 		yield return new WaitForSeconds( 0.5f );
 		this.StartCoroutine ("introText");
-		yield break;
 		}
 
 public void Countdown (){
@@ -501,7 +497,6 @@ public IEnumerator ResetChainText (){
 		this.chainText.text = "Chain X" + this.chain;
 		yield return new WaitForSeconds( 1.0f );
 		this.chainText.text = string.Empty;
-		yield break;
 		}
 
 public IEnumerator newChainScore ( float chainScore ){
@@ -513,7 +508,6 @@ public IEnumerator newChainScore ( float chainScore ){
 			this.chainScoreText.text = string.Empty;
 			}
 
-		yield break;
 		}
 
 public void resetChainOnDead (){
@@ -734,7 +728,6 @@ public IEnumerator chainUp (){
 		this.centerObj.SendMessage ( "ScaleOut" );
 		yield return new WaitForSeconds( 0.25f );
 		this.centerText.text = string.Empty;
-		yield break;
 		}
 
 public IEnumerator introText (){
@@ -744,7 +737,6 @@ public IEnumerator introText (){
 		this.centerObj.SendMessage ( "ScaleOut" );
 		yield return new WaitForSeconds( 0.25f );
 		this.centerText.text = string.Empty;
-		yield break;
 		}
 
 public void checkChain (){
@@ -822,7 +814,6 @@ public IEnumerator CoreRevealed (){
 		this.centerObj.SendMessage ( "ScaleOut" );
 		yield return new WaitForSeconds( 0.25f );
 		this.centerText.text = string.Empty;
-		yield break;
 		}
 
 public IEnumerator Perfect (){
@@ -846,7 +837,6 @@ public IEnumerator Perfect (){
 			this.centerText.text = string.Empty;
 			}
 
-		yield break;
 		}
 
 public void loadNewLevel ( string lvl ){
@@ -900,7 +890,6 @@ public IEnumerator LoadNow ( string lvl ){
 		yield return new WaitForSeconds( 3.9f );
 		this.CheckLevelAchievement(lvl);
 		Application.LoadLevel(lvl);
-		yield break;
 		}
 
 public void CheckLevelAchievement ( string val ){
