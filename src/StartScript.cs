@@ -410,73 +410,73 @@ public class StartScript : MonoBehaviour
 	public virtual void CheckProgress()
 	{
 		progressText = "at 100 cubes you get 1 credit";
-		if (totalCubesNumber >= 100L)
+		if (totalCubesNumber >= 100)
 		{
 			progressText = "at 250 cubes you get 1 credit";
 			progress = 1;
 			creditsNumber = 1;
 		}
-		if (totalCubesNumber >= 250L)
+		if (totalCubesNumber >= 250)
 		{
 			progressText = "at 500 cubes you get a new skin";
 			progress = 2;
 			creditsNumber = 2;
 		}
-		if (totalCubesNumber >= 500L)
+		if (totalCubesNumber >= 500)
 		{
 			progressText = "at 1.500 cubes you get 1 credit";
 			progress = 3;
 			creditsNumber = 2;
 		}
-		if (totalCubesNumber >= 1500L)
+		if (totalCubesNumber >= 1500)
 		{
 			progressText = "at 5.000 cubes you get a 1 credit";
 			progress = 4;
 			creditsNumber = 3;
 		}
-		if (totalCubesNumber >= 5000L)
+		if (totalCubesNumber >= 5000)
 		{
 			progressText = "at 10.000 cubes you get a new skin";
 			progress = 5;
 			creditsNumber = 4;
 		}
-		if (totalCubesNumber >= 10000L)
+		if (totalCubesNumber >= 10000)
 		{
 			progressText = "at 15.000 cubes you get 1 credit";
 			progress = 6;
 			creditsNumber = 4;
 		}
-		if (totalCubesNumber >= 15000L)
+		if (totalCubesNumber >= 15000)
 		{
 			progressText = "at 20.000 cubes you get 1 credit";
 			progress = 7;
 			creditsNumber = 5;
 		}
-		if (totalCubesNumber >= 20000L)
+		if (totalCubesNumber >= 20000)
 		{
 			progressText = "at 25.000 cubes you get 1 credit";
 			progress = 8;
 			creditsNumber = 6;
 		}
-		if (totalCubesNumber >= 25000L)
+		if (totalCubesNumber >= 25000)
 		{
 			progressText = "at 50.000 cubes you get 1 credit";
 			progress = 8;
 			creditsNumber = 7;
 		}
-		if (totalCubesNumber >= 50000L)
+		if (totalCubesNumber >= 50000)
 		{
 			progressText = "at 100.000 cubes you get 1 credit";
 			progress = 8;
 			creditsNumber = 8;
 		}
-		if (totalCubesNumber >= 100000L)
+		if (totalCubesNumber >= 100000)
 		{
 			progressText = "at 1.000.000 cubes you get...";
 			progress = 8;
 			creditsNumber = 9;
 		}
-		if (totalCubesNumber >= 1000000L)
+		if (totalCubesNumber >= 1000000)
 		{
 			progressText = "...hey you really got to 1 milion???";
 			progress = 8;
@@ -537,13 +537,13 @@ public class StartScript : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.OSXPlayer && !noGC)
 		{
-			Social.ReportScore(totalCubesNumber, "totalCube", delegate(bool loaded)
+			Social.ReportScore(totalCubesNumber, "totalCube", delegate(bool success)
 			{
 			});
 		}
 		if (Application.platform == RuntimePlatform.IPhonePlayer && !noGC)
 		{
-			Social.ReportScore(totalCubesNumber, "totalCubesiOS", delegate(bool loaded)
+			Social.ReportScore(totalCubesNumber, "totalCubesiOS", delegate(bool success)
 			{
 			});
 		}
@@ -605,12 +605,12 @@ public class StartScript : MonoBehaviour
 		{
 			if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 100, 222f, 112f), button2Texture))
+				if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 100, 222, 112), button2Texture))
 				{
 					Application.OpenURL(button2Link);
 				}
 			}
-			else if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 178, 222f, 112f), button2Texture))
+			else if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 178, 222, 112), button2Texture))
 			{
 				Application.OpenURL(button2Link);
 			}
@@ -618,24 +618,24 @@ public class StartScript : MonoBehaviour
 			{
 				if (Application.platform == RuntimePlatform.OSXPlayer && !noGC)
 				{
-					if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 56, 48f, 48f), gcTexture))
+					if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 56, 48, 48), gcTexture))
 					{
 						Social.ShowLeaderboardUI();
 					}
 				}
-				else if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 56, 48f, 48f), scTexture))
+				else if (GUI.Button(new Rect(Screen.width - 230, Screen.height - 56, 48, 48), scTexture))
 				{
 					Application.OpenURL("http://scoreoid.net");
 				}
-				if (GUI.Button(new Rect(Screen.width - 172, Screen.height - 56, 48f, 48f), lanleliaTexture))
+				if (GUI.Button(new Rect(Screen.width - 172, Screen.height - 56, 48, 48), lanleliaTexture))
 				{
 					Application.OpenURL("http://www.video.example/user/studiochannel");
 				}
-				if (GUI.Button(new Rect(Screen.width - 114, Screen.height - 56, 48f, 48f), fbTexture))
+				if (GUI.Button(new Rect(Screen.width - 114, Screen.height - 56, 48, 48), fbTexture))
 				{
 					Application.OpenURL("https://www.social.example/studiogames");
 				}
-				if (GUI.Button(new Rect(Screen.width - 56, Screen.height - 56, 48f, 48f), twitterTexture))
+				if (GUI.Button(new Rect(Screen.width - 56, Screen.height - 56, 48, 48), twitterTexture))
 				{
 					Application.OpenURL("https://www.microblog.example/studiogames");
 				}
@@ -647,14 +647,14 @@ public class StartScript : MonoBehaviour
 				// false, and mainGUImenu picks between the Start button and the full menu.
 				if (!selectRun && !selectLevel && !selectSpeedSingle && !options && !leaderboard && !credits && !mainGUImenu)
 				{
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 100, 200f, 50f), "Start"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 100, 200, 50), "Start"))
 					{
 						mainGUImenu = true;
 					}
 				}
 				else if (!selectRun && !selectLevel && !selectSpeedSingle && !options && !leaderboard && !credits && mainGUImenu)
 				{
-					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 100, 200f, 40f), "Play"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 100, 200, 40), "Play"))
 					{
 						isTimerString = "0";
 						// Restarting Rotation resets its 60-second idle timer, which loads a
@@ -664,70 +664,70 @@ public class StartScript : MonoBehaviour
 						StartCoroutine("Rotation");
 						selectRun = true;
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 40, 200f, 40f), "Single Level"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 40, 200, 40), "Single Level"))
 					{
 						isTimerString = "1";
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
 						selectLevel = true;
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 20, 200f, 40f), "GameCenter"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 20, 200, 40), "GameCenter"))
 					{
 						Social.ShowLeaderboardUI();
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 80, 200f, 40f), "Options"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 80, 200, 40), "Options"))
 					{
 						StopCoroutine("Rotation");
 						ship.active = false;
 						futuLogo.active = false;
 						options = true;
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 100, 200f, 40f), "Credits"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 100, 200, 40), "Credits"))
 					{
 						credits = true;
 						StartCoroutine(ShowCredits(0));
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 40, 200f, 40f), "Space Jukeboxe"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 40, 200, 40), "Space Jukeboxe"))
 					{
 						Application.Quit();
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 20, 200f, 40f), "Visual groove"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 20, 200, 40), "Visual groove"))
 					{
 						Application.Quit();
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 80, 200f, 40f), "Support"))
+					if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 80, 200, 40), "Support"))
 					{
 						Application.Quit();
 					}
 				}
 				if (selectRun)
 				{
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200f, 50f), "Normal"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200, 50), "Normal"))
 					{
 						StartCoroutine(GameStart(0));
 					}
 					if (selectRun || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 40, 200f, 50f), "Insane"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 40, 200, 50), "Insane"))
 						{
 							StartCoroutine(GameStart(1));
 						}
 					}
 					if (selectRun || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 20, 200f, 50f), "SoundSpeed"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 20, 200, 50), "SoundSpeed"))
 						{
 							StartCoroutine(GameStart(2));
 						}
 					}
 					if (selectRun || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 80, 200f, 50f), "Futuridium"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 80, 200, 50), "Futuridium"))
 						{
 							StartCoroutine(GameStart(3));
 						}
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200, 50), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -740,7 +740,7 @@ public class StartScript : MonoBehaviour
 				{
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 200, 200f, 50f), "Level 1"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 200, 200, 50), "Level 1"))
 						{
 							LevelSelect(0);
 							selectSpeedSingle = true;
@@ -749,7 +749,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 140, 200f, 50f), "Level 2"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 140, 200, 50), "Level 2"))
 						{
 							LevelSelect(1);
 							selectSpeedSingle = true;
@@ -758,7 +758,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 80, 200f, 50f), "Level 3"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 80, 200, 50), "Level 3"))
 						{
 							LevelSelect(2);
 							selectSpeedSingle = true;
@@ -767,7 +767,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 20, 200f, 50f), "Level 4"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 20, 200, 50), "Level 4"))
 						{
 							LevelSelect(3);
 							selectSpeedSingle = true;
@@ -776,7 +776,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 40, 200f, 50f), "Level 5"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 40, 200, 50), "Level 5"))
 						{
 							LevelSelect(4);
 							selectSpeedSingle = true;
@@ -785,7 +785,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 100, 200f, 50f), "Level 6"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 100, 200, 50), "Level 6"))
 						{
 							LevelSelect(5);
 							selectSpeedSingle = true;
@@ -794,7 +794,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 160, 200f, 50f), "Level 7"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 + 160, 200, 50), "Level 7"))
 						{
 							LevelSelect(6);
 							selectSpeedSingle = true;
@@ -803,7 +803,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 200, 200f, 50f), "Level 8"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 200, 200, 50), "Level 8"))
 						{
 							LevelSelect(7);
 							selectSpeedSingle = true;
@@ -812,7 +812,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 140, 200f, 50f), "Level 9"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 140, 200, 50), "Level 9"))
 						{
 							LevelSelect(8);
 							selectSpeedSingle = true;
@@ -821,7 +821,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 80, 200f, 50f), "Level 10"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 80, 200, 50), "Level 10"))
 						{
 							LevelSelect(9);
 							selectSpeedSingle = true;
@@ -830,7 +830,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 20, 200f, 50f), "Level 11"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 - 20, 200, 50), "Level 11"))
 						{
 							LevelSelect(10);
 							selectSpeedSingle = true;
@@ -839,7 +839,7 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 40, 200f, 50f), "Level 12"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 40, 200, 50), "Level 12"))
 						{
 							LevelSelect(11);
 							selectSpeedSingle = true;
@@ -848,14 +848,14 @@ public class StartScript : MonoBehaviour
 					}
 					if (lvlUnlocked >= 0 || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 100, 200f, 50f), "Level 13"))
+						if (GUI.Button(new Rect(Screen.width / 2 + 50, Screen.height / 2 + 100, 200, 50), "Level 13"))
 						{
 							LevelSelect(12);
 							selectSpeedSingle = true;
 							selectLevel = false;
 						}
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200, 50), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -866,32 +866,32 @@ public class StartScript : MonoBehaviour
 				}
 				if (selectSpeedSingle)
 				{
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200f, 50f), "Normal"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200, 50), "Normal"))
 					{
 						SpeedSelectSingleLevel(0);
 					}
 					if (selectSpeedSingle || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 40, 200f, 50f), "Insane"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 40, 200, 50), "Insane"))
 						{
 							SpeedSelectSingleLevel(1);
 						}
 					}
 					if (selectSpeedSingle || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 20, 200f, 50f), "SoundSpeed"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 20, 200, 50), "SoundSpeed"))
 						{
 							SpeedSelectSingleLevel(2);
 						}
 					}
 					if (selectSpeedSingle || debug)
 					{
-						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 80, 200f, 50f), "Futuridium"))
+						if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 80, 200, 50), "Futuridium"))
 						{
 							SpeedSelectSingleLevel(3);
 						}
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200, 50), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -901,27 +901,27 @@ public class StartScript : MonoBehaviour
 						selectSpeedSingle = false;
 					}
 				}
-				if (credits && GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200f, 50f), "Back"))
+				if (credits && GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height - 70, 200, 50), "Back"))
 				{
 					HideCredits(0);
 					credits = false;
 				}
 				if (options)
 				{
-					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 280, 600f, 30f), "AntiAliasing");
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 280, 600, 30), "AntiAliasing");
 					// Each toolbar returns the selected index into its string array. A stored
 					// value outside that array's range selects no button.
-					AAButtons = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 250, 600f, 50f), AAButtons, AAStrings);
-					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 190, 600f, 50f), "Shadow distance");
-					shadowButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 160, 600f, 50f), shadowButton, shadowStrings);
-					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 100, 600f, 50f), "Special effects");
-					cshiftButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 70, 600f, 50f), cshiftButton, cshiftStrings);
-					motionButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 10, 600f, 50f), motionButton, motionStrings);
-					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 50, 600f, 30f), "Music");
-					musicButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 80, 600f, 50f), musicButton, musicStrings);
-					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 140, 600f, 30f), "Control axis");
-					axisButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 170, 600f, 50f), axisButton, axisStrings);
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 230, 200f, 50f), "Back"))
+					AAButtons = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 250, 600, 50), AAButtons, AAStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 190, 600, 50), "Shadow distance");
+					shadowButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 160, 600, 50), shadowButton, shadowStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 100, 600, 50), "Special effects");
+					cshiftButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 70, 600, 50), cshiftButton, cshiftStrings);
+					motionButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 - 10, 600, 50), motionButton, motionStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 50, 600, 30), "Music");
+					musicButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 80, 600, 50), musicButton, musicStrings);
+					GUI.Label(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 140, 600, 30), "Control axis");
+					axisButton = GUI.Toolbar(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 170, 600, 50), axisButton, axisStrings);
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 230, 200, 50), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -957,7 +957,7 @@ public class StartScript : MonoBehaviour
 				if (leaderboard)
 				{
 					leader.active = true;
-					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 230, 200f, 50f), "Back"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height / 2 + 230, 200, 50), "Back"))
 					{
 						StopCoroutine("Rotation");
 						StartCoroutine("Rotation");
@@ -967,7 +967,7 @@ public class StartScript : MonoBehaviour
 						leaderboard = false;
 						linkToHighScoreTable.EraseAll();
 					}
-					if (GUI.Button(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 230, 200f, 50f), "Player Scores"))
+					if (GUI.Button(new Rect(Screen.width / 2 - 300, Screen.height / 2 + 230, 200, 50), "Player Scores"))
 					{
 						StartCoroutine(linkToHighScoreTable.GetPlayerScores(playerName));
 					}
