@@ -114,7 +114,7 @@ public class Intro : MonoBehaviour {
 		float i = 0.0f;
 		Color colorTwo = opaque;
 		// Fades scene4 to transparent over 1.5 s.
-		float rate = 1.0f/((1.5f)/1.0f);	
+		float rate = 1.0f/1.5f;	
 		while (i < 1.0f) {
 			i += Time.deltaTime * rate;
 			colorTwo = Color.Lerp(colorTwo, transp ,i);

@@ -22,7 +22,7 @@ public class ShipAnimationStart : UnityEngine.MonoBehaviour
         this.startPos = this.transform.position;
         // end is fixed once at Start. If start moves afterwards, the move still ends at the old
         // point.
-        this.end = new UnityEngine.Vector3((this.start.position.x + this.pos.x), (this.start.position.y + this.pos.y), (this.start.position.z + this.pos.z));
+        this.end = new UnityEngine.Vector3(this.start.position.x + this.pos.x, this.start.position.y + this.pos.y, this.start.position.z + this.pos.z);
     }
 
     public virtual void AnimActiv()

@@ -8,7 +8,7 @@ public class SoundDespawn : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         // The effects volume is scaled by 0.1, so a setting of 10 gives full volume.
-        this.audio.volume = (PauseMenu.AudioEffectsVolume * 0.1f);
+        this.audio.volume = PauseMenu.AudioEffectsVolume * 0.1f;
     }
 
     public virtual System.Collections.IEnumerator OnSpawned()

@@ -65,7 +65,7 @@ public class StartManager : MonoBehaviour {
         if(!GameObject.Find("Music(Clone)")) Instantiate(Music);
 
         // This lookup depends on the object created above keeping its default clone name.
-        linkToMusicManager = ((MusicManager)GameObject.Find("Music(Clone)").GetComponent(typeof(MusicManager)));
+        linkToMusicManager = (MusicManager)GameObject.Find("Music(Clone)").GetComponent(typeof(MusicManager));
 		
 		Screen.showCursor = true;
 		
