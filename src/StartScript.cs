@@ -1443,8 +1443,6 @@ public class StartScript : MonoBehaviour
 	{
 		int currentScore = score;
 		string currentName = name;
-		int oldScore;
-		string oldName;
 		// Keeps a fixed 20-slot table sorted high to low under keys "<slot>HScore" and
 		// "<slot>HScoreName". A new score is carried down the slots: at the first slot holding a
 		// smaller score it takes that place, and the displaced entry is carried on to the next
@@ -1456,8 +1454,8 @@ public class StartScript : MonoBehaviour
 			{
 				if (PlayerPrefs.GetInt(slot + "HScore") < currentScore)
 				{
-					oldScore = PlayerPrefs.GetInt(slot + "HScore");
-					oldName = PlayerPrefs.GetString(slot + "HScoreName");
+					int oldScore = PlayerPrefs.GetInt(slot + "HScore");
+					string oldName = PlayerPrefs.GetString(slot + "HScoreName");
 					PlayerPrefs.SetInt(slot + "HScore", currentScore);
 					PlayerPrefs.SetString(slot + "HScoreName", currentName);
 					currentScore = oldScore;
